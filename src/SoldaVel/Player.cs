@@ -1,0 +1,482 @@
+using System;
+
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Content;
+using BelreRo;
+
+namespace EvsaVex
+{
+    public class PlayerClass
+    {
+
+        public Vector2 _Pos;
+        private Vector2 _Vel;
+
+        private KeyboardState kb;
+        private AnimatedTexture2D WaitAniamtion;
+
+        private Texture2D[] _Sprites;
+        private Texture2D[] _Sheilds;
+        private float SheildTimer;
+        public Rectangle Col_Rectangle = new Rectangle(0, 0, 64, 86);
+        private float _SpriteTimer = 0;
+        private float _FrameLenght = 200;
+        public byte _Current_Frame = 0;
+        private bool _Is_Right_Direction = true;
+        private GameEngineClass Parent;
+
+        public float LengthOfBonus = 0;
+        private byte CurrentBonus = 0;
+        private bool Grow = false;
+        private bool Shrink = false;
+        public bool HaveShield = false;
+        public bool SpeedUpEnemys = false;
+        public bool SlowDownEnemys = false;
+        public bool ShringEnemys = false;
+        public bool HaveSrankEnemys = false;
+
+        public byte Lives = 3;
+
+        public float ImuuneTimer = 0;
+        public float TimeSinceMoved = 0;
+
+        public PlayerClass(GameEngineClass ge)
+        {
+            Parent = ge;
+        }
+
+        public void LoadContent(ContentManager Content)
+        {
+            _Sprites = new Texture2D[2];
+            _Sprites[0] = Content.Load<Texture2D>("imgs\\mobs\\hup1");
+            _Sprites[1] = Content.Load<Texture2D>("imgs\\mobs\\hup2");
+
+            _Sheilds = new Texture2D[5];
+            _Sheilds[0] = Content.Load<Texture2D>("imgs\\mobs\\shield1");
+            _Sheilds[1] = Content.Load<Texture2D>("imgs\\mobs\\shield2");
+            _Sheilds[2] = Content.Load<Texture2D>("imgs\\mobs\\shield3");
+            _Sheilds[3] = Content.Load<Texture2D>("imgs\\mobs\\shield4");
+            _Sheilds[4] = Content.Load<Texture2D>("imgs\\mobs\\shield5");
+
+            WaitAniamtion = new AnimatedTexture2D(Content.Load<Texture2D>("imgs\\mobs\\waitanimation"), 5, 200);
+        }
+
+        public void Reset()
+        {
+            _Pos = Parent.StartLoc;
+            Lives = 3;
+            TimeSinceMoved = 0;
+            ImuuneTimer = 1000;
+
+            HaveShield = false;
+            HaveSrankEnemys = false;
+            Grow = false;
+            SpeedUpEnemys = false;
+            SlowDownEnemys = false;
+            ShringEnemys = false;
+            Shrink = false;
+            SheildTimer = 0;
+            CurrentBonus = 0;
+            LengthOfBonus = 0;
+            TimeSinceMoved = 0;
+        }
+
+        public void Reset(bool No)
+        {
+            _Pos = Parent.StartLoc;
+            if (!No)
+            {
+                Lives = 3;
+            }
+            TimeSinceMoved = 0;
+            ImuuneTimer = 0;
+        }
+
+        private void MoveLeft()
+        {
+            _Is_Right_Direction = false;
+            _Vel.X = -4;
+
+            TimeSinceMoved = 0;
+        }
+
+        private void MoveRight()
+        {
+            _Is_Right_Direction = true;
+            _Vel.X = 4;
+
+            TimeSinceMoved = 0;
+        }
+
+        public void MoveUp()
+        {
+            _Vel.Y = -4;
+
+            TimeSinceMoved = 0;
+        }
+
+        public void MoveDown()
+        {
+            TimeSinceMoved = 0;
+
+            _Vel.Y = 4;
+        }
+
+        public void Setbonuss(byte id,float lenght)
+        {
+            LengthOfBonus = lenght;
+            CurrentBonus = id;
+        }
+
+        public void Update(ref GameTime time,GameEngineClass GameEngine)
+        {
+            kb = Keyboard.GetState();
+
+            if (Lives == 0)
+            {
+                Parent.OnGameOver();
+            }
+
+            if (ImuuneTimer > 0)
+            {
+                ImuuneTimer -= Convert.ToSingle(time.ElapsedGameTime.TotalMilliseconds);
+            }
+
+            #region Animation Stuff
+            if (TimeSinceMoved < 5000)
+            {
+                WaitAniamtion.animate = false;
+                WaitAniamtion.SetFrame(0);
+                TimeSinceMoved += Convert.ToSingle(time.ElapsedGameTime.TotalMilliseconds);
+            }
+            else if (WaitAniamtion.animate && WaitAniamtion.getframe == 4)
+            {
+                TimeSinceMoved = 0;
+            }
+            else
+            {
+                WaitAniamtion.animate = true;
+            }
+            #endregion
+
+            if (ImuuneTimer <= 0)
+            {
+                #region Controls
+                if (kb.IsKeyDown(Keys.Left) || Parent.Pad1.ThumbSticks.Left.X < -0.2f || Parent.Pad1.DPad.Left == ButtonState.Pressed)
+                {
+                    MoveLeft();
+                }
+                if (kb.IsKeyDown(Keys.Right) || Parent.Pad1.ThumbSticks.Left.X > 0.2f || Parent.Pad1.DPad.Right == ButtonState.Pressed)
+                {
+                    MoveRight();
+                }
+
+                if (kb.IsKeyDown(Keys.Up) || Parent.Pad1.ThumbSticks.Left.Y > 0.2f || Parent.Pad1.DPad.Up == ButtonState.Pressed)
+                {
+                    MoveUp();
+                }
+
+                if (kb.IsKeyDown(Keys.Down) || Parent.Pad1.ThumbSticks.Left.Y < -0.2f || Parent.Pad1.DPad.Down == ButtonState.Pressed)
+                {
+                    MoveDown();
+                }
+                #endregion
+            }
+
+            CheckUpdate(Convert.ToSingle(time.ElapsedGameTime.TotalMilliseconds));
+
+            if (Grow)
+            {
+                if (Col_Rectangle.Width < 96)
+                {
+                    Col_Rectangle.Width += 2;
+                    if (Col_Rectangle.Height < 128)
+                    {
+                        Col_Rectangle.Height += 3;
+                    }
+                    else
+                    {
+                        Col_Rectangle.Height = 128;
+                    }
+                }
+            }
+            else if (Shrink)
+            {
+                if (Col_Rectangle.Width > 32)
+                {
+                    Col_Rectangle.Width -= 2;
+                    if (Col_Rectangle.Height > 42)
+                    {
+                        Col_Rectangle.Height -= 3;
+                    }
+                    else
+                    {
+                        Col_Rectangle.Height = 42;
+                    }
+
+
+
+                }
+            }
+            else if (Col_Rectangle.Width > 64)
+            {
+                Col_Rectangle.Width -= 2;
+                if (Col_Rectangle.Height > 86)
+                {
+                    Col_Rectangle.Height -= 3;
+                }
+                else
+                {
+                    Col_Rectangle.Height = 86;
+                }
+
+            }
+            else if (Col_Rectangle.Width < 64)
+            {
+                Col_Rectangle.Width += 2;
+                if (Col_Rectangle.Height < 86)
+                {
+                    Col_Rectangle.Height += 3;
+                }
+                else
+                {
+                    Col_Rectangle.Height = 86;
+                }
+
+                for (int i = 0; i < Parent._Max_Tile_Hoz; i++)
+                {
+                    for (int j = 0; j <= Parent._Max_Tile_Ver; j++)
+                    {
+                        //Detects If the Endless Bubble is in the way
+                        if (Parent._Tiles[i, j]._Type == 6)
+                        {
+                            if (new Rectangle(Convert.ToInt32(_Pos.X), Convert.ToInt32(_Pos.Y), Col_Rectangle.Width, Col_Rectangle.Height).Intersects(new Rectangle(i * Parent._TileWidth, j * Parent._TileHeight, Parent._TileWidth, Parent._TileHeight)))
+                            {
+                                _Pos.X -= 2;
+                            }
+                            if (new Rectangle(Convert.ToInt32(_Pos.X), Convert.ToInt32(_Pos.Y), Col_Rectangle.Width, Col_Rectangle.Height).Intersects(new Rectangle(i * Parent._TileWidth, j * Parent._TileHeight, Parent._TileWidth, Parent._TileHeight)))
+                            {
+                                _Pos.Y -= 2;
+                            }
+                        }
+                    }
+                }
+            }
+
+            _SpriteTimer += Convert.ToSingle(time.ElapsedGameTime.TotalMilliseconds);
+
+            if (_SpriteTimer > _FrameLenght)
+            {
+                _SpriteTimer = 0;
+                _Current_Frame++;
+                if (_Current_Frame > 1)
+                {
+                    _Current_Frame = 0;
+                }
+            }
+
+            int EndlessPoints = 0;
+            int _HozEndlessPoints = 0;
+            int _VerEndlessPoints = 0;
+
+            //Calculating Endless bubbale points for collision
+            for (int i = 0; i < Parent._Max_Tile_Hoz; i++)
+            {
+                for (int j = 0; j < Parent._Max_Tile_Ver; j++)
+                {
+                    if (Parent._Tiles[i, j]._Type == 6)
+                    {
+                        if (new Rectangle(Convert.ToInt32(_Pos.X), Convert.ToInt32(_Pos.Y), Col_Rectangle.Width, Col_Rectangle.Height).Intersects(new Rectangle(i * Parent._TileWidth, j * Parent._TileHeight, Parent._TileWidth, Parent._TileHeight)))
+                        {
+                            EndlessPoints++;
+                        }
+                    }
+                    else if (Parent._Tiles[i, j]._Type >= 9 && !Parent._Tiles[i, j]._Collected)
+                    {
+                        if (new Rectangle(Convert.ToInt32(_Pos.X), Convert.ToInt32(_Pos.Y), Col_Rectangle.Width, Col_Rectangle.Height).Intersects(new Rectangle(i * Parent._TileWidth, j * Parent._TileHeight, Parent._TileWidth * 2, Parent._TileHeight * 2)) && Parent._Tiles[i, j]._Type >= 9 && !Parent._Tiles[i, j]._Collected)
+                        {
+                            Parent._Tiles[i, j]._Collected = true;
+                            for (int k = 0; k < Parent._Max_Tile_Hoz; k++)
+                            {
+                                for (int l = 0; l < Parent._Max_Tile_Ver; l++)
+                                {
+                                    if (Parent._Tiles[k, l]._Type == Parent._Tiles[i, j]._Type - 8 && !Parent._Tiles[k, l]._Collected)
+                                    {
+                                        Parent._Tiles[k, l]._Collected = true;
+                                        Parent.BubbleAnimation.Add(new GameEngineClass.BubbleAniamtionStrut(Parent.Parent.Content.Load<Texture2D>("imgs\\gui\\bubbleflash"), new Vector2(k * 32, l * 32) + Parent.DrawOffset));
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    else if (new Rectangle(Convert.ToInt32(_Pos.X), Convert.ToInt32(_Pos.Y), Col_Rectangle.Width, Col_Rectangle.Height).Intersects(new Rectangle(i * Parent._TileWidth, j * Parent._TileHeight, Parent._TileWidth, Parent._TileHeight)) && Parent._Tiles[i, j]._Type > 0 && !Parent._Tiles[i, j]._Collected)
+                    {
+                        Parent._Tiles[i, j]._Collected = true;
+
+                        Parent.Hander_Sound.EffectSystem.Bubble.Play();
+                        Parent.BubbleAnimation.Add(new GameEngineClass.BubbleAniamtionStrut(Parent.Parent.Content.Load<Texture2D>("imgs\\gui\\bubbleflash"), new Vector2(i * 32, j * 32) + Parent.DrawOffset));
+                    }
+
+                }
+            }
+
+            //Looping through every tile for collision and that shit
+            for (int i = 0; i < Parent._Max_Tile_Hoz; i++)
+            {
+                for (int j = 0; j < Parent._Max_Tile_Ver; j++)
+                {
+                    if (Parent._Tiles[i, j]._Type == 6) //If the Endless bubble Is in the way
+                    {
+                        if (new Rectangle(Convert.ToInt32(_Pos.X + _Vel.X), Convert.ToInt32(_Pos.Y), Col_Rectangle.Width, Col_Rectangle.Height).Intersects(new Rectangle(i * Parent._TileWidth, j * Parent._TileHeight, Parent._TileWidth, Parent._TileHeight)))
+                        {
+                            _HozEndlessPoints++;
+                        }
+                        if (new Rectangle(Convert.ToInt32(_Pos.X), Convert.ToInt32(_Pos.Y + _Vel.Y), Col_Rectangle.Width, Col_Rectangle.Height).Intersects(new Rectangle(i * Parent._TileWidth, j * Parent._TileHeight, Parent._TileWidth, Parent._TileHeight)))
+                        {
+                            _VerEndlessPoints++;
+                        }
+                    }
+                }
+            }
+
+            //If there's a collision with ENdless on the horizontal
+            if (_HozEndlessPoints > EndlessPoints)
+            {
+                _Vel.X = 0;
+            }
+
+            //If there's a collision with endless on the verticle
+            if (_VerEndlessPoints > EndlessPoints)
+            {
+                _Vel.Y = 0;
+            }
+
+            _Pos += _Vel;
+
+            _Vel = Vector2.Zero;
+        }
+
+        public void Draw(ref SpriteBatch sb, ref GameTime time)
+        {
+
+
+            if (ImuuneTimer <= 0 | ((int)ImuuneTimer / 100 % 2 == 0))
+            {
+                if (_Is_Right_Direction)
+                {
+                    if (TimeSinceMoved < 5000)
+                    {
+                        sb.Draw(_Sprites[_Current_Frame], Parent.DrawOffset + _Pos, null, Color.White, 0, Vector2.Zero, Col_Rectangle.Width / 64f, SpriteEffects.None, 0);
+                    }
+                    else
+                    {
+                        WaitAniamtion.Draw(time, sb, Parent.DrawOffset + _Pos, Color.White, new Vector2(Col_Rectangle.Width / 64f));
+                    }
+
+                }
+                else
+                {
+                    if (TimeSinceMoved < 5000)
+                    {
+                        sb.Draw(_Sprites[_Current_Frame], Parent.DrawOffset + _Pos, null, Color.White, 0, Vector2.Zero, Col_Rectangle.Width / 64f, SpriteEffects.FlipHorizontally, 0);
+                    }
+                    else
+                    {
+                        WaitAniamtion.Draw(time, sb, Parent.DrawOffset + new Vector2(Col_Rectangle.Width / 2, Col_Rectangle.Height / 2) + _Pos, Color.White, Col_Rectangle.Width / 64f, 0, SpriteEffects.FlipHorizontally);
+                    }
+
+                }
+
+            }
+
+            if (HaveShield)
+            {
+                if (SheildTimer > 500)
+                {
+                    SheildTimer = 0;
+                }
+                sb.Draw(_Sheilds[(int)(SheildTimer / 100)], Parent.DrawOffset - new Vector2(20, 10) + _Pos, null, Color.White, 0, Vector2.Zero, Col_Rectangle.Width / 64f, SpriteEffects.None, 0);
+            }
+        }
+
+        private void CheckUpdate(float dt)
+        {
+            if (LengthOfBonus > 0)
+            {
+                Grow = false;
+                Shrink = false;
+                #region Bonuss Effects Off
+                HaveShield = false;
+                SpeedUpEnemys = false;
+                SlowDownEnemys = false;
+                ShringEnemys = false;
+                #endregion
+                if (CurrentBonus == 0)
+                {
+                    _Vel /= 2;
+                }
+                if (CurrentBonus == 1)
+                {
+                    _Vel *= 1.4f;
+                }
+                if (CurrentBonus == 2)
+                {
+                    _Vel *= -1;
+                }
+                if (CurrentBonus == 3)
+                {
+                    Shrink = false;
+                    Grow = true;
+                }
+                if (CurrentBonus == 5)
+                {
+                    HaveShield = true;
+                    SheildTimer += dt;
+                }
+                if (CurrentBonus == 6)
+                {
+                    SlowDownEnemys = true;
+                }
+                if (CurrentBonus == 7)
+                {
+                    SpeedUpEnemys = true;
+                }
+                if (CurrentBonus == 8)
+                {
+                    ShringEnemys = true;
+                    HaveSrankEnemys = true;
+                }
+                if (CurrentBonus == 9)
+                {
+                    for (int i = 0; i < Parent.EnemyPointer; i++)
+                    {
+                        if (Parent.Enemys[i] != null)
+                        {
+                            Parent.Enemys[i].Frezze();
+                        }
+                    }
+                    LengthOfBonus = 0;
+                }
+                if (CurrentBonus == 10)
+                {
+                    Lives++;
+                    LengthOfBonus = 0;
+                }
+                LengthOfBonus -= dt;
+            }
+            else
+            {
+                Grow = false;
+                Shrink = false;
+                #region Bonuss Effects Off
+                HaveShield = false;
+                SpeedUpEnemys = false;
+                SlowDownEnemys = false;
+                ShringEnemys = false;
+                #endregion
+            }
+        }
+    }
+}
