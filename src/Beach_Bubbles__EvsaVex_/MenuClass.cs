@@ -123,7 +123,7 @@ public class MenuClass
 
 	public void Draw(float dt, ref Microsoft.Xna.Framework.Graphics.SpriteBatch sb)
 	{
-		this.Parent.Parent.graphics.GraphicsDevice.Clear(Microsoft.Xna.Framework.Graphics.Color.Black);
+		this.Parent.Parent.graphics.GraphicsDevice.Clear(Microsoft.Xna.Framework.Color.Black);
 		if (this.CurrentMenu == "splashscreen")
 		{
 			this.DrawSplashScreen(ref sb);
@@ -132,7 +132,7 @@ public class MenuClass
 		{
 			if (this.CurrentMenu == "levelselect" || this.CurrentMenu == "gallery")
 			{
-				sb.Draw(LevelSelectScreen, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Graphics.Color.White);
+				sb.Draw(LevelSelectScreen, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Color.White);
 				Microsoft.Xna.Framework.Vector2 newpos = new Microsoft.Xna.Framework.Vector2((float)this.Buttons.Current_Option, 2f);
 				while (newpos.X > 2f)
 				{
@@ -169,16 +169,16 @@ public class MenuClass
 			
 				if (fffffff >= 8)
 				{
-					sb.Draw(HiddenGirl, new Microsoft.Xna.Framework.Vector2(0f, 0f), Microsoft.Xna.Framework.Graphics.Color.White);
+					sb.Draw(HiddenGirl, new Microsoft.Xna.Framework.Vector2(0f, 0f), Microsoft.Xna.Framework.Color.White);
 				}
 			
-				sb.Draw(LevelSelectCursor, newpos * new Microsoft.Xna.Framework.Vector2(150f, 150f) + new Microsoft.Xna.Framework.Vector2(398f, 144f), Microsoft.Xna.Framework.Graphics.Color.White);
+				sb.Draw(LevelSelectCursor, newpos * new Microsoft.Xna.Framework.Vector2(150f, 150f) + new Microsoft.Xna.Framework.Vector2(398f, 144f), Microsoft.Xna.Framework.Color.White);
 			}
 			else
 			{
 				if (this.CurrentMenu == "mainmenu")
 				{
-					sb.Draw(this.MenuSelectScreen, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Graphics.Color.White);
+					sb.Draw(this.MenuSelectScreen, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Color.White);
 				}
 			
 				this.Buttons.Draw(ref sb);
@@ -188,18 +188,18 @@ public class MenuClass
 	
 		if (this.ShowingCredits)
 		{
-			sb.Draw(CreditsTexture, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Graphics.Color.White);
+			sb.Draw(CreditsTexture, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Color.White);
 		}
 	
 		if (this.CurrentMenu == "gallery" && this.showingGalleryPic)
 		{
 			if (!this.WorldsCompleted[this.Buttons.Current_Option])
 			{
-				sb.Draw(picturelocked, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Graphics.Color.White);
+				sb.Draw(picturelocked, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Color.White);
 			}
 			else
 			{
-				sb.Draw(Parent.Pics[this.Buttons.Current_Option], Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Graphics.Color.White);
+				sb.Draw(Parent.Pics[this.Buttons.Current_Option], Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Color.White);
 			}
 		
 		}
@@ -208,11 +208,11 @@ public class MenuClass
 
 	public void DrawSplashScreen(ref Microsoft.Xna.Framework.Graphics.SpriteBatch sb)
 	{
-		sb.Draw(this.MenuSelectScreen, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Graphics.Color.White);
-		sb.DrawString(Parent.Hander_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(386f, 406f), Microsoft.Xna.Framework.Graphics.Color.DarkBlue);
-		sb.DrawString(Parent.Hander_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(382f, 402f), Microsoft.Xna.Framework.Graphics.Color.Blue);
-		sb.DrawString(Parent.Hander_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(378f, 398f), Microsoft.Xna.Framework.Graphics.Color.Blue);
-		sb.DrawString(Parent.Hander_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(380f, 400f), Microsoft.Xna.Framework.Graphics.Color.White);
+		sb.Draw(this.MenuSelectScreen, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Color.White);
+		sb.DrawString(Parent.Hander_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(386f, 406f), Microsoft.Xna.Framework.Color.DarkBlue);
+		sb.DrawString(Parent.Hander_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(382f, 402f), Microsoft.Xna.Framework.Color.Blue);
+		sb.DrawString(Parent.Hander_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(378f, 398f), Microsoft.Xna.Framework.Color.Blue);
+		sb.DrawString(Parent.Hander_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(380f, 400f), Microsoft.Xna.Framework.Color.White);
 	}
 
 	public void UpdateSplashScreen()

@@ -194,14 +194,14 @@ namespace EvsaVex
             Ufo_Vel = new Vector2(10, 0);
 
             // loads the files in the foler and returns the names
-            _Max_Tile_Id = Directory.GetFiles(Content.RootDirectory + @"\imgs\tiles\", "*.xnb").Length;
+            _Max_Tile_Id = Directory.GetFiles(Content.RootDirectory + "/imgs/tiles/", "*.xnb").Length;
 
             // setsup game 
             _Textures_Tiles = new Texture2D[_Max_Tile_Id];
             Int32 i_pointer = 0;
             string fileshort;
             // load exsisting tiles
-            foreach (String itemFile in Directory.GetFiles(Content.RootDirectory + @"\imgs\tiles\", "*.xnb"))
+            foreach (String itemFile in System.Linq.Enumerable.OrderBy(Directory.GetFiles(Content.RootDirectory + "/imgs/tiles/", "*.xnb"), f => f, StringComparer.Ordinal))
             {
 
                 fileshort = itemFile.Substring(Content.RootDirectory.Length + 1, itemFile.Length - 4 - Content.RootDirectory.Length - 1).ToString();
@@ -482,7 +482,7 @@ namespace EvsaVex
                         {
                             if (i2 == Menu.Worlds[Menu.CurrentWorld] - 1)
                             {
-                                gameBatch.Draw(BlackOutPics[Menu.CurrentWorld], Sections[i2], Sections[i2], new Color(255, 255, 255, (byte)(LevelCompleatedTimer / 1000 * 255)));
+                                gameBatch.Draw(BlackOutPics[Menu.CurrentWorld], Sections[i2], Sections[i2], new Color((byte)255, (byte)255, (byte)255, (byte)(LevelCompleatedTimer / 1000 * 255)));
                             }
                             else
                             {
