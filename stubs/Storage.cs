@@ -29,7 +29,7 @@ namespace Microsoft.Xna.Framework.Storage
 
         static string Root
         {
-            get { return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SavedGames", "BeachBubbles"); }
+            get { return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "SavedGames", "BeachBubbles"); }
         }
     }
 

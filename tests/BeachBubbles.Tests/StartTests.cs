@@ -1,0 +1,83 @@
+using System.IO;
+using EvsaVex;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace BeachBubbles.Tests
+{
+    [Collection("Game")]
+    public class StartTests
+    {
+        readonly GameFixture game;
+
+        public StartTests(GameFixture fixture)
+        {
+            game = fixture;
+        }
+
+        [Fact]
+        public void StartsOnTheSplashScreenWithItsContentLoaded()
+        {
+            game.Restart();
+            game.Frame();
+            GameEngineClass engine = game.Engine;
+            Assert.False(engine.GameMode || engine.LevelEditorMode);
+            Assert.Empty(engine.Menu.Buttons.Button_Texts);
+            Assert.Equal(14, engine._Textures_Tiles.Length);
+            for (int i = 0; i < 14; i++)
+                Assert.Equal("imgs/tiles/tile" + i.ToString("00"), engine._Textures_Tiles[i].Name);
+            Assert.NotNull(engine.Hander_Font.DebugFontExtraLarge);
+            Assert.NotNull(engine.Hander_Sound.EffectSystem.Bubble);
+            Assert.Equal(new Color(40, 120, 200), game.Pixel(100, 100)); // menuscreen behind "Press A TO START"
+        }
+
+        [Fact]
+        public void EnterOnTheSplashScreenOpensTheSaveAndShowsTheMainMenu()
+        {
+            game.ToMainMenu();
+            Assert.Equal(2, game.Engine.Hander_Storage_Device.GotDevice);
+            Assert.True(File.Exists(Path.Combine(game.Saves, "gamesave.sav")));
+            Assert.Equal(new[] { "Play", "Gallery", "Purchase", "Credits", "Exit" }, game.Engine.Menu.Buttons.Button_Texts);
+        }
+
+        [Fact]
+        public void MainMenuShowsCreditsRefusesPurchaseAndExits()
+        {
+            game.ToMainMenu();
+            for (int i = 0; i < 3; i++)
+                game.Tap(Keys.Down);
+            game.Tap(Keys.Enter);
+            Assert.Equal(new Color(20, 20, 60), game.Pixel(100, 100));
+
+            game.Tap(Keys.A);
+            game.Tap(Keys.Up);
+            game.Tap(Keys.Enter);
+            MessageBoxClass message = game.Engine.Handler_Message;
+            Assert.True(message.Is_Showing_Msg);
+            Assert.Equal("Error", message.Title);
+            game.Tap(Keys.Enter);
+            Assert.False(message.Is_Showing_Msg);
+
+            bool exiting = false;
+            System.EventHandler<ExitingEventArgs> cancel = (s, e) => { exiting = true; e.Cancel = true; };
+            game.Game.Exiting += cancel;
+            game.Tap(Keys.Down);
+            game.Tap(Keys.Down);
+            game.Tap(Keys.Enter);
+            game.Game.RunOneFrame();
+            game.Game.Exiting -= cancel;
+            Assert.True(exiting);
+        }
+
+        [Fact]
+        public void MenuMusicPlaysAfterTheSoundSystemUpdates()
+        {
+            game.Restart();
+            game.Frame();
+            SoundSystem sound = game.Engine.Hander_Sound;
+            Assert.Equal("Chee Zee Beach", sound.Tracks[sound.currenttrack].Name);
+            Assert.True(sound.Tracks[sound.currenttrack].IsPlaying);
+        }
+    }
+}
