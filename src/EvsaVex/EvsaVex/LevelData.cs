@@ -29,7 +29,7 @@ namespace EvsaVex
                 StorageContainer container=null;
                 if(device  != null)
                     container = device.OpenContainer("Levels");
-                path = Path.Combine(StorageContainer.TitleLocation, file);
+                path = Path.Combine(StorageContainer.TitleLocation, file.Replace('\\', Path.DirectorySeparatorChar));
                 if (File.Exists(path))
                 {
                     FileStream FileStrem = File.Open(path, FileMode.Open, FileAccess.Read);

@@ -376,6 +376,7 @@ namespace EvsaVex
                                         Ufo_Drop_Pos = Rd.Next(100, 1180);
                                     }
                                 }
+                                Ufo_Pos += Ufo_Vel * (float)time.ElapsedGameTime.TotalSeconds;
                                 Ufo_Timer += (float)time.ElapsedGameTime.TotalMilliseconds;
                                 for (Int32 i = 0; i < EnemyPointer; i++)
                                 {
