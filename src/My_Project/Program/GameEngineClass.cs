@@ -714,7 +714,7 @@ namespace EvsaVex
 
             if (kb.IsKeyDown(Keys.Up) && lastkb.IsKeyUp(Keys.Up))
             {
-                if (Current_Enimy_Selected > 0)
+                if (Current_Enimy_Selected > 1)
                     Current_Enimy_Selected--;
             }
             #endregion
