@@ -48,9 +48,15 @@ namespace BeachBubbles.Tests
             Frame(1000 / 60f, keys);
         }
 
-        public void Frame(float ms, params Keys[] keys)
+        // the keys that MonoGame's keyboard state reports as down
+        public void Hold(params Keys[] keys)
         {
             typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new List<Keys>(keys) });
+        }
+
+        public void Frame(float ms, params Keys[] keys)
+        {
+            Hold(keys);
             ((Delegate)typeof(Game).Assembly.GetType("Sdl").GetField("PumpEvents").GetValue(null)).DynamicInvoke();
             TimeSpan elapsed = TimeSpan.FromMilliseconds(ms);
             total += elapsed;
