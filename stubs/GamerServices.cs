@@ -21,7 +21,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         static readonly StorageDevice Device = new StorageDevice();
 
         // XNA's own switch for trial mode; it stays on (unpaid) unless a test turns it off
-        public static bool SimulateTrialMode = true;
+        public static bool SimulateTrialMode { get; set; } = true;
 
         public static bool IsTrialMode
         {
