@@ -141,10 +141,7 @@ namespace BeachBubbles.Tests
             Assert.True(player.SpeedUpEnemys && !player.SlowDownEnemys);
             player.Setbonuss(9, 1000);
             Step(16);
-            Vector2 at = engine.Enemys[0]._Pos;
-            GameTime time = new GameTime(TimeSpan.FromSeconds(10), TimeSpan.FromMilliseconds(16));
-            engine.Enemys[0].Update(ref time);
-            Assert.Equal(at, engine.Enemys[0]._Pos);
+            Assert.Equal(Vector2.Zero, Step(engine.Enemys[0], 16));
             player.Setbonuss(8, 1000);
             Step(16);
             Assert.True(player.ShringEnemys && player.HaveSrankEnemys);
