@@ -161,10 +161,10 @@ namespace EvsaVex
                     }
                     if (Mode == "game2")
                     {
-                        if (lasttracks[2] == 4)
-                            currenttrack = 5;
+                        if (lasttracks[2] == 1)
+                            currenttrack = 2;
                         else
-                            currenttrack = 4;
+                            currenttrack = 1;
 
                         lasttracks[2] = currenttrack;
                     }
@@ -172,7 +172,7 @@ namespace EvsaVex
                     {
 
                         currenttrack++;
-                        if (currenttrack > 6)
+                        if (currenttrack >= NumberOfTracks)
                             currenttrack = 0;
                     }
 
@@ -216,10 +216,10 @@ namespace EvsaVex
                         }
                         if (Mode == "game2")
                         {
-                            if (currenttrack == 4)
-                                currenttrack = 5;
+                            if (currenttrack == 1)
+                                currenttrack = 2;
                             else
-                                currenttrack = 4;
+                                currenttrack = 1;
 
                             lasttracks[2] = currenttrack;
                         }
@@ -437,7 +437,7 @@ namespace EvsaVex
         {
             if (Is_Showing_Msg)
             {
-                if (!ConfirmBox)
+                if (ConfirmBox)
                     sb.Draw(ConfirmIcon, Location, Color.White);
                 else
                     sb.Draw(ContinuIcon, Location, Color.White);

@@ -37,7 +37,7 @@ namespace EvsaVex
 
         public void LoadLevel(string file, StorageDevice device)
         {
-            if (file != null)
+            if (file != null && device != null)
             {
                 StorageContainer container = null;
                 bool CreateFile = false;

@@ -247,7 +247,7 @@ namespace EvsaVex
 
                 for (int i = 0; i < Parent._Max_Tile_Hoz; i++)
                 {
-                    for (int j = 0; j <= Parent._Max_Tile_Ver; j++)
+                    for (int j = 0; j < Parent._Max_Tile_Ver; j++)
                     {
                         //Detects If the Endless Bubble is in the way
                         if (Parent._Tiles[i, j]._Type == 6)
@@ -429,6 +429,11 @@ namespace EvsaVex
                 {
                     Shrink = false;
                     Grow = true;
+                }
+                if (CurrentBonus == 4)
+                {
+                    Grow = false;
+                    Shrink = true;
                 }
                 if (CurrentBonus == 5)
                 {

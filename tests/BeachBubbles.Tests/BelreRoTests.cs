@@ -67,6 +67,23 @@ namespace BeachBubbles.Tests
         }
 
         [Fact]
+        public void ASingleLetterModifyerStartsFromThatLettersOwnValues()
+        {
+            TextAnimation text = new TextAnimation(game.Engine.Hander_Font.DebugFont, "Hi", new Vector2(200, 100));
+            text._Text_Animation[1].Scale = 2;
+            text._Text_Animation[1]._Rot = 1;
+            Vector2 end = text._Text_Animation[1]._Pos_Off_Set + new Vector2(30, 0);
+            BaseModifyer[] modifyers = { new ModifyerMovement(text, end, 0, 166, 1, ModifyerEffects.None),
+                new ModifyerScale(text, 3, 0, 166, 1, ModifyerEffects.None), new ModifyerRotation(text, 2, 0, 166, 1, ModifyerEffects.None) };
+            foreach (BaseModifyer modifyer in modifyers)
+                for (int i = 0; i < 10; i++)
+                    modifyer.Update(16.6f); // the last step before it completes
+            Assert.InRange(Vector2.Distance(end, text._Text_Animation[1]._Pos_Off_Set), 0, 0.5f);
+            Assert.Equal(3, text._Text_Animation[1].Scale, 1);
+            Assert.Equal(2, text._Text_Animation[1]._Rot, 1);
+        }
+
+        [Fact]
         public void RemovingATextDropsOnlyItsOwnModifyers()
         {
             AnimationEngine engine = new AnimationEngine();

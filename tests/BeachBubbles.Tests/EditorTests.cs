@@ -55,6 +55,10 @@ namespace BeachBubbles.Tests
             Cell(11, 10);
             Assert.Null(engine.Enemys[0]);
             Assert.Equal(2, engine._Tiles[11, 10]._Type);
+
+            game.Click(32 + 65 * 13 + 60, 30); // the right part of the last tool: tools are 65 px apart
+            Cell(12, 10);
+            Assert.Equal(13, engine._Tiles[12, 10]._Type);
         }
 
         [Fact]
@@ -109,6 +113,12 @@ namespace BeachBubbles.Tests
             {
                 File.Delete(copy);
             }
+
+            engine.Hander_Storage_Device.GotDevice = 1; // no device: saving disabled
+            engine.Hander_Storage_Device.MainDevice = null;
+            game.Tap(Keys.LeftControl, Keys.Right);
+            game.Tap(Keys.LeftControl, Keys.S);
+            Assert.False(File.Exists(Path.Combine(game.Saves, "level3.lvl")));
         }
 
         [Fact]

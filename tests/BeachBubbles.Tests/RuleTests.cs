@@ -148,6 +148,9 @@ namespace BeachBubbles.Tests
             player.Setbonuss(10, 1000);
             Step(16);
             Assert.Equal(4, player.Lives);
+            player.Setbonuss(4, 1000);
+            Step(16);
+            Assert.True(player.Col_Rectangle.Width < 64 && player.Col_Rectangle.Height < 86);
 
             player.Setbonuss(5, 100);
             Step(16);
@@ -205,6 +208,21 @@ namespace BeachBubbles.Tests
             step = Step(five, 201);
             Assert.Equal(2, step.Length(), 3);
             Assert.True(step.Y > 1.9f);
+        }
+
+        [Fact]
+        public void AShrunkEnemyTouchesWithHalfAFrameAndStepsBackHalfAFrameWhenItGrows()
+        {
+            PlayerClass player = game.Engine.PlayerOne;
+            EnimyClass enemy = Enemy(1, new Vector2(560, 300), new Vector2(600, 300));
+            player.Setbonuss(8, 10);
+            Step(16);
+            Step(enemy, 16); // half of the 96 px sheet would reach the player
+            Assert.Equal(3, player.Lives);
+
+            Step(16);
+            enemy.Frezze();
+            Assert.InRange(Step(enemy, 16).X, -16 - 3, -16 + 3); // half a 32 px frame, give or take 0.7 of its 4 px step
         }
 
         [Fact]

@@ -39,6 +39,9 @@ namespace BeachBubbles.Tests
             Assert.Equal(2, game.Engine.Hander_Storage_Device.GotDevice);
             Assert.True(File.Exists(Path.Combine(game.Saves, "gamesave.sav")));
             Assert.Equal(new[] { "Play", "Gallery", "Purchase", "Credits", "Exit" }, game.Engine.Menu.Buttons.Button_Texts);
+
+            game.Engine.Hander_Player_Saving_And_Loading.LoadLevel("gamesave.sav", null); // saving disabled
+            Assert.False(game.Engine.Menu.WorldsCompleted[0]);
         }
 
         [Fact]
@@ -56,6 +59,7 @@ namespace BeachBubbles.Tests
             MessageBoxClass message = game.Engine.Handler_Message;
             Assert.True(message.Is_Showing_Msg);
             Assert.Equal("Error", message.Title);
+            Assert.Equal(new Color(40, 48, 128), game.Pixel(420, 500)); // the continue box, not the confirm box
             game.Tap(Keys.Enter);
             Assert.False(message.Is_Showing_Msg);
 
@@ -71,13 +75,26 @@ namespace BeachBubbles.Tests
         }
 
         [Fact]
-        public void MenuMusicPlaysAfterTheSoundSystemUpdates()
+        public void MenuMusicPlaysAfterTheSoundSystemUpdatesAndEveryModePlaysOneOfTheThreeCues()
         {
             game.Restart();
             game.Frame();
             SoundSystem sound = game.Engine.Hander_Sound;
             Assert.Equal("Chee Zee Beach", sound.Tracks[sound.currenttrack].Name);
             Assert.True(sound.Tracks[sound.currenttrack].IsPlaying);
+
+            string[] modes = { "game2", "gallery", "leveleditor", "game2", null };
+            string[] cues = { "Future Cha Cha", "Beach Party", "Chee Zee Beach", "Beach Party", "Future Cha Cha" };
+            for (int i = 0; i < modes.Length; i++)
+            {
+                if (modes[i] == null)
+                    sound.SkipTrack(); // the cue ends, the next one of the mode plays
+                else
+                    sound.setmode(modes[i]);
+                sound.Update();
+                Assert.Equal(cues[i], sound.Tracks[sound.currenttrack].Name);
+                Assert.True(sound.Tracks[sound.currenttrack].IsPlaying);
+            }
         }
     }
 }

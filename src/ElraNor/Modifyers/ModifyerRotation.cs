@@ -35,7 +35,7 @@ namespace BelreRo.Modifyers
         public ModifyerRotation(TextAnimation BaseAnim, float End_Rotation, float Start_Time, float Life_Time, int unit, ModifyerEffects Mod)
         {
             Parent = BaseAnim;
-            StartRot = Parent._Text_Animation[0]._Rot;
+            StartRot = Parent._Text_Animation[unit]._Rot;
             EndRot = End_Rotation;
             StartTime = Start_Time;
             Duration = Life_Time;

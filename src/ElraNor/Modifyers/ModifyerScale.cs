@@ -29,7 +29,7 @@ namespace BelreRo.Modifyers
             StartTime = Start_Time;
             Duration = Life_Time;
             LifeTime = 0;
-            StartScale = Parent._Text_Animation[0].Scale;
+            StartScale = Parent._Text_Animation[unit].Scale;
             EndScale = End_Scale;
             ScaleSpeed = (EndScale - StartScale) / Duration;
             _Unit_To_Animate = unit;

@@ -82,7 +82,7 @@ namespace EvsaVex
 
             if (Parent.PlayerOne.ShringEnemys) //if player picked it up then shrink
             {
-                _ColArea.Width = Sprite.Width / 2; //half it
+                _ColArea.Width = Sprite.FrameWidth / 2; //half it
                 _ColArea.Height = Sprite.Height / 2;
             }
             else
@@ -367,7 +367,7 @@ namespace EvsaVex
             if (Parent.PlayerOne.HaveSrankEnemys && !Parent.PlayerOne.ShringEnemys)
             {
                 Parent.PlayerOne.HaveSrankEnemys = false;
-                _Pos -= new Vector2(Sprite.Width / 2f, Sprite.Height / 2f) - _Vel * 0.7f;
+                _Pos -= new Vector2(Sprite.FrameWidth / 2f, Sprite.Height / 2f) - _Vel * 0.7f;
             }
         }
         //this is the drawing the simple bit

@@ -81,6 +81,7 @@ namespace EvsaVex
 
         public void SaveLevel(string file, StorageDevice device)
         {
+            if (device == null) return;
             StorageContainer container = device.OpenContainer("Levels");
             string filePath = Path.Combine(container.Path, file);
             if (container.StorageDevice.FreeSpace > 204800)

@@ -87,7 +87,7 @@ namespace EvsaVex
         public MenuClass Menu;
 
 
-        public struct BubbleAniamtionStrut
+        public class BubbleAniamtionStrut
         {
             public BelreRo.AnimatedTexture2D Sprite;
             public Vector2 Pos;
@@ -781,7 +781,7 @@ namespace EvsaVex
                 {
                     for (byte i = 0; i < _Max_Tile_Id; i++)
                     {
-                        if (new Rectangle(32 + 64 * i, 0, 64, 64).Contains(new Point(GameMouse.X, GameMouse.Y)))
+                        if (new Rectangle(32 + 65 * i, 0, 64, 64).Contains(new Point(GameMouse.X, GameMouse.Y)))
                         {
                             Level_Editor_Current_Type = i;
                             break;
