@@ -7,7 +7,7 @@ using BelreRo;
 namespace EvsaVex
 {
     //this class is for all enimys that ulta on the screen
-    public class EnimyClass
+    public class EnemyClass
     {
         public Vector2 _Pos; //this is the point you want it to be in
         Vector2 _Vel;  //how much te move part per frame
@@ -20,7 +20,7 @@ namespace EvsaVex
         float TimeToMove; //wait for how log should it not be moved
         bool canmove = true;//can move if true is
 
-        public EnimyClass(GameEngineClass theparent, int id, ContentManager Content)
+        public EnemyClass(GameEngineClass theparent, int id, ContentManager Content)
         {
             Parent = theparent; //as you see tell it what parent is
             float Angle = (float)(Rd.NextDouble() * (Math.PI * 2.0)); //or all rounded the circle angle
@@ -49,7 +49,7 @@ namespace EvsaVex
             _ColArea.Height = Sprite.Height; //set the hight
         }
 
-        public void Frezze() //the bonus item calss it this
+        public void Freeze() //the bonus item calss it this
         {
             canmove = false; //stop in place
             TimeToMove = 5000; //set for 5sec 
@@ -98,9 +98,9 @@ namespace EvsaVex
             int bottom;
             int top;
             //and 3 for counting the hits
-            int HitL_Bounce = 0;
-            int HitR_Bounce = 0;
-            int HitB_Bounce = 0;
+            int HitNow_Bounce = 0;
+            int HitHoz_Bounce = 0;
+            int HitVer_Bounce = 0;
 
             //left = leftmast tile / tile hight and we have the x 
             left = Convert.ToInt32(_Pos.X / Parent._TileWidth) - 1;
@@ -154,9 +154,9 @@ namespace EvsaVex
                             }
                         }
                         Parent.PlayerOne.ImuuneTimer = 1000;
-                        byte Temp = Parent.PlayerOne.Lives;
+                        byte lives = Parent.PlayerOne.Lives;
                         Parent.PlayerOne.Reset();
-                        Parent.PlayerOne.Lives = (byte)(Temp - (byte)1);
+                        Parent.PlayerOne.Lives = (byte)(lives - 1);
                         Parent.PlayerOne.ImuuneTimer = 1000;
                         Parent.Ufo_Pos = new Vector2(-300, 50);
                         Parent.Ufo_Vel = new Vector2(5, 0);
@@ -176,7 +176,7 @@ namespace EvsaVex
                         Rectangle Col_Rectangle = new Rectangle(Convert.ToInt32(_Pos.X), Convert.ToInt32(_Pos.Y), _ColArea.Width, _ColArea.Height);
                         if (Col_Rectangle.Intersects(new Rectangle(x * Parent._TileWidth, y * Parent._TileHeight, Parent._TileWidth, Parent._TileHeight)))
                         {
-                            HitL_Bounce++;
+                            HitNow_Bounce++;
                         }
                     }
                     else if (Parent._Tiles[x, y]._Type > 0)
@@ -203,12 +203,12 @@ namespace EvsaVex
                         Rectangle Col_Rectangle = new Rectangle(Convert.ToInt32(_Pos.X + _Vel.X), Convert.ToInt32(_Pos.Y), _ColArea.Width, _ColArea.Height);
                         if (Col_Rectangle.Intersects(new Rectangle(x * Parent._TileWidth, y * Parent._TileHeight, Parent._TileWidth, Parent._TileHeight)))
                         {
-                            HitR_Bounce++;
+                            HitHoz_Bounce++;
                         }
 
                         if (new Rectangle(Convert.ToInt32(_Pos.X), Convert.ToInt32(_Pos.Y + _Vel.Y), _ColArea.Width, _ColArea.Height).Intersects(new Rectangle(x * Parent._TileWidth, y * Parent._TileHeight, Parent._TileWidth, Parent._TileHeight)))
                         {
-                            HitB_Bounce++;
+                            HitVer_Bounce++;
                         }
                     }
                 }
@@ -222,22 +222,22 @@ namespace EvsaVex
             //bounce or cheack part of collion
             if (_Id == 1)
             {
-                if (HitR_Bounce > HitL_Bounce)
+                if (HitHoz_Bounce > HitNow_Bounce)
                 {
                     _Vel.X *= -1;
                 }
-                if (HitB_Bounce > HitL_Bounce)
+                if (HitVer_Bounce > HitNow_Bounce)
                 {
                     _Vel.Y *= -1;
                 }
             }
             else if (_Id == 2)
             {
-                if (HitR_Bounce > HitL_Bounce)
+                if (HitHoz_Bounce > HitNow_Bounce)
                 {
                     _Vel.X *= -1;
                 }
-                if (HitB_Bounce > HitL_Bounce)
+                if (HitVer_Bounce > HitNow_Bounce)
                 {
                     if (Parent.PlayerOne._Pos.X < _Pos.X)
                     {
@@ -267,7 +267,7 @@ namespace EvsaVex
             }
             else if (_Id == 4)
             {
-                if (HitR_Bounce > HitL_Bounce)
+                if (HitHoz_Bounce > HitNow_Bounce)
                 {
                     if (Parent.PlayerOne._Pos.Y < _Pos.Y)
                     {
@@ -294,18 +294,18 @@ namespace EvsaVex
                     }
 
                 }
-                if (HitB_Bounce > HitL_Bounce)
+                if (HitVer_Bounce > HitNow_Bounce)
                 {
                     _Vel.Y *= -1;
                 }
             }
             else if (_Id == 3)
             {
-                if (HitR_Bounce > HitL_Bounce)
+                if (HitHoz_Bounce > HitNow_Bounce)
                 {
                     _Vel.X *= -1;
                 }
-                if (HitB_Bounce > HitL_Bounce)
+                if (HitVer_Bounce > HitNow_Bounce)
                 {
                     _Vel.Y *= -1;
                 }
@@ -336,11 +336,11 @@ namespace EvsaVex
                     Dir *= 2;
                     _Vel = Dir;
                 }
-                if (HitR_Bounce > HitL_Bounce)
+                if (HitHoz_Bounce > HitNow_Bounce)
                 {
                     _Vel.X *= -1;
                 }
-                if (HitB_Bounce > HitL_Bounce)
+                if (HitVer_Bounce > HitNow_Bounce)
                 {
                     _Vel.Y *= -1;
                 }

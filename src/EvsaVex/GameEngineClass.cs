@@ -43,11 +43,11 @@ namespace EvsaVex
         public Vector2 StartLoc;
 
         //enimys
-        public EnimyClass[] Enemys;
+        public EnemyClass[] Enemys;
         public int MaxEnemys = 10;
         public byte EnemyPointer = 0;
         public Vector2[] Level_Editor_Enemys_StartLoc;
-        public byte Current_Enimy_Selected = 1;
+        public byte Current_Enemy_Selected = 1;
 
         public Game1 Parent;
         public MessageBoxClass Handler_Message;
@@ -142,7 +142,7 @@ namespace EvsaVex
 
             StartLoc = new Vector2(-1, -1);
 
-            Enemys = new EnimyClass[MaxEnemys];
+            Enemys = new EnemyClass[MaxEnemys];
 
             Level_Editor_Enemys_StartLoc = new Vector2[MaxEnemys];
 
@@ -708,14 +708,14 @@ namespace EvsaVex
             #region Enimy Leevl editing
             if (kb.IsKeyDown(Keys.Down) && lastkb.IsKeyUp(Keys.Down))
             {
-                if (Current_Enimy_Selected < 5)
-                    Current_Enimy_Selected++;
+                if (Current_Enemy_Selected < 5)
+                    Current_Enemy_Selected++;
             }
 
             if (kb.IsKeyDown(Keys.Up) && lastkb.IsKeyUp(Keys.Up))
             {
-                if (Current_Enimy_Selected > 1)
-                    Current_Enimy_Selected--;
+                if (Current_Enemy_Selected > 1)
+                    Current_Enemy_Selected--;
             }
             #endregion
 
@@ -747,7 +747,7 @@ namespace EvsaVex
                                             {
                                                 //place a enimy here
                                                 searching = true;
-                                                Enemys[i] = new EnimyClass(this, Current_Enimy_Selected, Parent.Content);
+                                                Enemys[i] = new EnemyClass(this, Current_Enemy_Selected, Parent.Content);
                                                 Level_Editor_Enemys_StartLoc[i] = new Vector2(x * _TileWidth, y * _TileHeight);
                                                 break;
                                             }
@@ -755,7 +755,7 @@ namespace EvsaVex
                                         if (!searching && EnemyPointer < MaxEnemys)
                                         {
                                             Level_Editor_Enemys_StartLoc[EnemyPointer] = new Vector2(x * _TileWidth, y * _TileHeight);
-                                            Enemys[EnemyPointer] = new EnimyClass(this, Current_Enimy_Selected, Parent.Content);
+                                            Enemys[EnemyPointer] = new EnemyClass(this, Current_Enemy_Selected, Parent.Content);
                                             EnemyPointer++;
                                         }
                                     }
@@ -834,7 +834,7 @@ namespace EvsaVex
             }
             if (Level_Editor_Current_Type == 8)
             {
-                guiBatch.DrawString(Hander_Font.DebugFont, "Enimy type: " + Current_Enimy_Selected.ToString(), new Vector2(100, 600), Color.White);
+                guiBatch.DrawString(Hander_Font.DebugFont, "Enimy type: " + Current_Enemy_Selected.ToString(), new Vector2(100, 600), Color.White);
             }
             guiBatch.Draw(_Texture_Down_Arrow, new Vector2((float)64 + 65 * Level_Editor_Current_Type, 0), Color.White);
 

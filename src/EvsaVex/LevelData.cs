@@ -58,7 +58,7 @@ namespace EvsaVex
 
                                 if (Level.Enemys[i] == 0)
                                     Level.Enemys[i] = 3;
-                                Parent.Enemys[i] = new EnimyClass(Parent, Level.Enemys[i], Parent.Parent.Content);
+                                Parent.Enemys[i] = new EnemyClass(Parent, Level.Enemys[i], Parent.Parent.Content);
                                 Parent.Level_Editor_Enemys_StartLoc[i] = Level.EnemyStartLoc[i];
                             }
                             else Parent.Enemys[i] = null;

@@ -459,7 +459,7 @@ namespace EvsaVex
                     {
                         if (Parent.Enemys[i] != null)
                         {
-                            Parent.Enemys[i].Frezze();
+                            Parent.Enemys[i].Freeze();
                         }
                     }
                     LengthOfBonus = 0;

@@ -49,7 +49,7 @@ namespace BeachBubbles.Tests
             }
             for (int i = 0; i < 5; i++)
                 game.Tap(Keys.Up);
-            Assert.Equal(1, engine.Current_Enimy_Selected);
+            Assert.Equal(1, engine.Current_Enemy_Selected);
 
             Tool(2);
             Cell(11, 10);

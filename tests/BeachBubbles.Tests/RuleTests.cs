@@ -123,7 +123,7 @@ namespace BeachBubbles.Tests
         {
             GameEngineClass engine = game.Engine;
             PlayerClass player = engine.PlayerOne;
-            engine.Enemys[0] = new EnimyClass(engine, 1, game.Game.Content);
+            engine.Enemys[0] = new EnemyClass(engine, 1, game.Game.Content);
             engine.EnemyPointer = 1;
             player._Pos = new Vector2(600, 300);
 
@@ -160,15 +160,15 @@ namespace BeachBubbles.Tests
             Assert.False(player.HaveShield || player.SlowDownEnemys || player.SpeedUpEnemys || player.ShringEnemys);
         }
 
-        EnimyClass Enemy(int type, Vector2 at, Vector2 player)
+        EnemyClass Enemy(int type, Vector2 at, Vector2 player)
         {
-            EnimyClass enemy = new EnimyClass(game.Engine, type, game.Game.Content);
+            EnemyClass enemy = new EnemyClass(game.Engine, type, game.Game.Content);
             enemy.Reset(ref at);
             game.Engine.PlayerOne._Pos = player;
             return enemy;
         }
 
-        static Vector2 Step(EnimyClass enemy, float ms)
+        static Vector2 Step(EnemyClass enemy, float ms)
         {
             GameTime time = new GameTime(TimeSpan.FromSeconds(10), TimeSpan.FromMilliseconds(ms));
             Vector2 from = enemy._Pos;
@@ -186,7 +186,7 @@ namespace BeachBubbles.Tests
                 game.Engine._Tiles[8, i]._Type = 1;
                 game.Engine._Tiles[13, i]._Type = 1;
             }
-            EnimyClass enemy = Enemy(1, new Vector2(336, 336), new Vector2(1000, 500));
+            EnemyClass enemy = Enemy(1, new Vector2(336, 336), new Vector2(1000, 500));
             for (int i = 0; i < 300; i++)
             {
                 Step(enemy, 16);
@@ -198,13 +198,13 @@ namespace BeachBubbles.Tests
         [Fact]
         public void TypeThreeHeadsForThePlayerEveryOneAndAHalfSecondsAndTypeFiveFollowsSlowly()
         {
-            EnimyClass three = Enemy(3, new Vector2(100, 100), new Vector2(100, 400));
+            EnemyClass three = Enemy(3, new Vector2(100, 100), new Vector2(100, 400));
             Step(three, 1000);
             Vector2 step = Step(three, 501);
             Assert.Equal(5, step.Length(), 3);
             Assert.True(step.Y > 4.9f);
 
-            EnimyClass five = Enemy(5, new Vector2(100, 100), new Vector2(100, 400));
+            EnemyClass five = Enemy(5, new Vector2(100, 100), new Vector2(100, 400));
             step = Step(five, 201);
             Assert.Equal(2, step.Length(), 3);
             Assert.True(step.Y > 1.9f);
@@ -214,22 +214,22 @@ namespace BeachBubbles.Tests
         public void AShrunkEnemyTouchesWithHalfAFrameAndStepsBackHalfAFrameWhenItGrows()
         {
             PlayerClass player = game.Engine.PlayerOne;
-            EnimyClass enemy = Enemy(1, new Vector2(560, 300), new Vector2(600, 300));
+            EnemyClass enemy = Enemy(1, new Vector2(560, 300), new Vector2(600, 300));
             player.Setbonuss(8, 10);
             Step(16);
             Step(enemy, 16); // half of the 96 px sheet would reach the player
             Assert.Equal(3, player.Lives);
 
             Step(16);
-            enemy.Frezze();
+            enemy.Freeze();
             Assert.InRange(Step(enemy, 16).X, -16 - 3, -16 + 3); // half a 32 px frame, give or take 0.7 of its 4 px step
         }
 
         [Fact]
         public void AFrozenEnemyStaysForFiveSeconds()
         {
-            EnimyClass enemy = Enemy(1, new Vector2(100, 100), new Vector2(1000, 500));
-            enemy.Frezze();
+            EnemyClass enemy = Enemy(1, new Vector2(100, 100), new Vector2(1000, 500));
+            enemy.Freeze();
             Assert.Equal(Vector2.Zero, Step(enemy, 4000));
             Assert.Equal(Vector2.Zero, Step(enemy, 1001));
             Assert.NotEqual(Vector2.Zero, Step(enemy, 16));
