@@ -80,7 +80,7 @@ namespace EvsaVex
                 canmove = true;
             }
 
-            if (Parent.PlayerOne.ShringEnemys) //if player picked it up then shrink
+            if (Parent.PlayerOne.ShrinkEnemys) //if player picked it up then shrink
             {
                 _ColArea.Width = Sprite.FrameWidth / 2; //half it
                 _ColArea.Height = Sprite.Height / 2;
@@ -136,7 +136,7 @@ namespace EvsaVex
                         TimeToMove = 5000;
                     }
                     //player hits an enemy and what to do
-                    else if (Parent.PlayerOne.ImuuneTimer <= 0)
+                    else if (Parent.PlayerOne.ImmuneTimer <= 0)
                     {
                         //whenever you get hit the enimys go back to the start and flash there
                         for (int i = 0; i < Parent.EnemyPointer; i++)
@@ -153,11 +153,11 @@ namespace EvsaVex
                                 Parent.BubbleAnimation.Add(new GameEngineClass.BubbleAniamtionStrut(Parent.Parent.Content.Load<Texture2D>("imgs/gui/flashani"), Parent.Level_Editor_Enemys_StartLoc[i] + Parent.DrawOffset, 50 * i));
                             }
                         }
-                        Parent.PlayerOne.ImuuneTimer = 1000;
+                        Parent.PlayerOne.ImmuneTimer = 1000;
                         byte lives = Parent.PlayerOne.Lives;
                         Parent.PlayerOne.Reset();
                         Parent.PlayerOne.Lives = (byte)(lives - 1);
-                        Parent.PlayerOne.ImuuneTimer = 1000;
+                        Parent.PlayerOne.ImmuneTimer = 1000;
                         Parent.Ufo_Pos = new Vector2(-300, 50);
                         Parent.Ufo_Vel = new Vector2(5, 0);
                     }
@@ -364,9 +364,9 @@ namespace EvsaVex
             }
 
             //item 2 thing
-            if (Parent.PlayerOne.HaveSrankEnemys && !Parent.PlayerOne.ShringEnemys)
+            if (Parent.PlayerOne.HaveShrankEnemys && !Parent.PlayerOne.ShrinkEnemys)
             {
-                Parent.PlayerOne.HaveSrankEnemys = false;
+                Parent.PlayerOne.HaveShrankEnemys = false;
                 _Pos -= new Vector2(Sprite.FrameWidth / 2f, Sprite.Height / 2f) - _Vel * 0.7f;
             }
         }

@@ -348,7 +348,7 @@ namespace EvsaVex
 
                             #region Update Enimys
 
-                            if (PlayerOne.ImuuneTimer <= 0)
+                            if (PlayerOne.ImmuneTimer <= 0)
                             {
                                 //update monsters
 
@@ -558,10 +558,10 @@ namespace EvsaVex
                                         BubbleAnimation.Add(new BubbleAniamtionStrut(Parent.Content.Load<Texture2D>(@"imgs\gui\flashani"), Level_Editor_Enemys_StartLoc[i] + DrawOffset, 50 * i));
                                     }
                                 }
-                                PlayerOne.ImuuneTimer = 1000;
+                                PlayerOne.ImmuneTimer = 1000;
                                 PlayerOne.Lives--;
                                 PlayerOne.Reset(true);
-                                PlayerOne.ImuuneTimer = 1000;
+                                PlayerOne.ImmuneTimer = 1000;
                                 Ufo_Pos = new Vector2(-300, 50);
                                 Ufo_Vel = new Vector2(5, 0);
                                 PlayerOne.Reset(true);
@@ -956,7 +956,7 @@ namespace EvsaVex
                     BubbleAnimation.Add(new BubbleAniamtionStrut(Parent.Content.Load<Texture2D>(@"imgs\gui\flashani"), Level_Editor_Enemys_StartLoc[i] + DrawOffset, 50 * i));
                 }
             }
-            PlayerOne.ImuuneTimer = 1000;
+            PlayerOne.ImmuneTimer = 1000;
             Water_Dt = 0;
 
             CurrentGameTime = TimeSpan.Zero;

@@ -474,7 +474,7 @@ namespace EvsaVex
 
             if (new Rectangle((int)Pos.X, (int)Pos.Y, Parent.Texture_bonuss[Id].Width, Parent.Texture_bonuss[Id].Height).Intersects(new Rectangle((int)(Parent.PlayerOne._Pos.X + Parent.DrawOffset.X), (int)(Parent.PlayerOne._Pos.Y + Parent.DrawOffset.Y), 50, 90)))
             {
-                Parent.PlayerOne.Setbonuss(Id, 10*1000);
+                Parent.PlayerOne.SetBonus(Id, 10*1000);
                 Alive = false;
             }
         }

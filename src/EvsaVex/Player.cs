@@ -15,14 +15,14 @@ namespace EvsaVex
         private Vector2 _Vel;
 
         private KeyboardState kb;
-        private AnimatedTexture2D WaitAniamtion;
+        private AnimatedTexture2D WaitAnimation;
 
         private Texture2D[] _Sprites;
-        private Texture2D[] _Sheilds;
-        private float SheildTimer;
+        private Texture2D[] _Shields;
+        private float ShieldTimer;
         public Rectangle Col_Rectangle = new Rectangle(0, 0, 64, 86);
         private float _SpriteTimer = 0;
-        private float _FrameLenght = 200;
+        private float _FrameLength = 200;
         public byte _Current_Frame = 0;
         private bool _Is_Right_Direction = true;
         private GameEngineClass Parent;
@@ -34,12 +34,12 @@ namespace EvsaVex
         public bool HaveShield = false;
         public bool SpeedUpEnemys = false;
         public bool SlowDownEnemys = false;
-        public bool ShringEnemys = false;
-        public bool HaveSrankEnemys = false;
+        public bool ShrinkEnemys = false;
+        public bool HaveShrankEnemys = false;
 
         public byte Lives = 3;
 
-        public float ImuuneTimer = 0;
+        public float ImmuneTimer = 0;
         public float TimeSinceMoved = 0;
 
         public PlayerClass(GameEngineClass ge)
@@ -53,14 +53,14 @@ namespace EvsaVex
             _Sprites[0] = Content.Load<Texture2D>("imgs\\mobs\\hup1");
             _Sprites[1] = Content.Load<Texture2D>("imgs\\mobs\\hup2");
 
-            _Sheilds = new Texture2D[5];
-            _Sheilds[0] = Content.Load<Texture2D>("imgs\\mobs\\shield1");
-            _Sheilds[1] = Content.Load<Texture2D>("imgs\\mobs\\shield2");
-            _Sheilds[2] = Content.Load<Texture2D>("imgs\\mobs\\shield3");
-            _Sheilds[3] = Content.Load<Texture2D>("imgs\\mobs\\shield4");
-            _Sheilds[4] = Content.Load<Texture2D>("imgs\\mobs\\shield5");
+            _Shields = new Texture2D[5];
+            _Shields[0] = Content.Load<Texture2D>("imgs\\mobs\\shield1");
+            _Shields[1] = Content.Load<Texture2D>("imgs\\mobs\\shield2");
+            _Shields[2] = Content.Load<Texture2D>("imgs\\mobs\\shield3");
+            _Shields[3] = Content.Load<Texture2D>("imgs\\mobs\\shield4");
+            _Shields[4] = Content.Load<Texture2D>("imgs\\mobs\\shield5");
 
-            WaitAniamtion = new AnimatedTexture2D(Content.Load<Texture2D>("imgs\\mobs\\waitanimation"), 5, 200);
+            WaitAnimation = new AnimatedTexture2D(Content.Load<Texture2D>("imgs\\mobs\\waitanimation"), 5, 200);
         }
 
         public void Reset()
@@ -68,30 +68,30 @@ namespace EvsaVex
             _Pos = Parent.StartLoc;
             Lives = 3;
             TimeSinceMoved = 0;
-            ImuuneTimer = 1000;
+            ImmuneTimer = 1000;
 
             HaveShield = false;
-            HaveSrankEnemys = false;
+            HaveShrankEnemys = false;
             Grow = false;
             SpeedUpEnemys = false;
             SlowDownEnemys = false;
-            ShringEnemys = false;
+            ShrinkEnemys = false;
             Shrink = false;
-            SheildTimer = 0;
+            ShieldTimer = 0;
             CurrentBonus = 0;
             LengthOfBonus = 0;
             TimeSinceMoved = 0;
         }
 
-        public void Reset(bool No)
+        public void Reset(bool KeepLives)
         {
             _Pos = Parent.StartLoc;
-            if (!No)
+            if (!KeepLives)
             {
                 Lives = 3;
             }
             TimeSinceMoved = 0;
-            ImuuneTimer = 0;
+            ImmuneTimer = 0;
         }
 
         private void MoveLeft()
@@ -124,9 +124,9 @@ namespace EvsaVex
             _Vel.Y = 4;
         }
 
-        public void Setbonuss(byte id,float lenght)
+        public void SetBonus(byte id,float length)
         {
-            LengthOfBonus = lenght;
+            LengthOfBonus = length;
             CurrentBonus = id;
         }
 
@@ -139,29 +139,29 @@ namespace EvsaVex
                 Parent.OnGameOver();
             }
 
-            if (ImuuneTimer > 0)
+            if (ImmuneTimer > 0)
             {
-                ImuuneTimer -= Convert.ToSingle(time.ElapsedGameTime.TotalMilliseconds);
+                ImmuneTimer -= Convert.ToSingle(time.ElapsedGameTime.TotalMilliseconds);
             }
 
             #region Animation Stuff
             if (TimeSinceMoved < 5000)
             {
-                WaitAniamtion.animate = false;
-                WaitAniamtion.SetFrame(0);
+                WaitAnimation.animate = false;
+                WaitAnimation.SetFrame(0);
                 TimeSinceMoved += Convert.ToSingle(time.ElapsedGameTime.TotalMilliseconds);
             }
-            else if (WaitAniamtion.animate && WaitAniamtion.getframe == 4)
+            else if (WaitAnimation.animate && WaitAnimation.getframe == 4)
             {
                 TimeSinceMoved = 0;
             }
             else
             {
-                WaitAniamtion.animate = true;
+                WaitAnimation.animate = true;
             }
             #endregion
 
-            if (ImuuneTimer <= 0)
+            if (ImmuneTimer <= 0)
             {
                 #region Controls
                 if (kb.IsKeyDown(Keys.Left) || Parent.Pad1.ThumbSticks.Left.X < -0.2f || Parent.Pad1.DPad.Left == ButtonState.Pressed)
@@ -267,7 +267,7 @@ namespace EvsaVex
 
             _SpriteTimer += Convert.ToSingle(time.ElapsedGameTime.TotalMilliseconds);
 
-            if (_SpriteTimer > _FrameLenght)
+            if (_SpriteTimer > _FrameLength)
             {
                 _SpriteTimer = 0;
                 _Current_Frame++;
@@ -362,7 +362,7 @@ namespace EvsaVex
         {
 
 
-            if (ImuuneTimer <= 0 | ((int)ImuuneTimer / 100 % 2 == 0))
+            if (ImmuneTimer <= 0 | ((int)ImmuneTimer / 100 % 2 == 0))
             {
                 if (_Is_Right_Direction)
                 {
@@ -372,7 +372,7 @@ namespace EvsaVex
                     }
                     else
                     {
-                        WaitAniamtion.Draw(time, sb, Parent.DrawOffset + _Pos, Color.White, new Vector2(Col_Rectangle.Width / 64f));
+                        WaitAnimation.Draw(time, sb, Parent.DrawOffset + _Pos, Color.White, new Vector2(Col_Rectangle.Width / 64f));
                     }
 
                 }
@@ -384,7 +384,7 @@ namespace EvsaVex
                     }
                     else
                     {
-                        WaitAniamtion.Draw(time, sb, Parent.DrawOffset + new Vector2(Col_Rectangle.Width / 2, Col_Rectangle.Height / 2) + _Pos, Color.White, Col_Rectangle.Width / 64f, 0, SpriteEffects.FlipHorizontally);
+                        WaitAnimation.Draw(time, sb, Parent.DrawOffset + new Vector2(Col_Rectangle.Width / 2, Col_Rectangle.Height / 2) + _Pos, Color.White, Col_Rectangle.Width / 64f, 0, SpriteEffects.FlipHorizontally);
                     }
 
                 }
@@ -393,11 +393,11 @@ namespace EvsaVex
 
             if (HaveShield)
             {
-                if (SheildTimer > 500)
+                if (ShieldTimer > 500)
                 {
-                    SheildTimer = 0;
+                    ShieldTimer = 0;
                 }
-                sb.Draw(_Sheilds[(int)(SheildTimer / 100)], Parent.DrawOffset - new Vector2(20, 10) + _Pos, null, Color.White, 0, Vector2.Zero, Col_Rectangle.Width / 64f, SpriteEffects.None, 0);
+                sb.Draw(_Shields[(int)(ShieldTimer / 100)], Parent.DrawOffset - new Vector2(20, 10) + _Pos, null, Color.White, 0, Vector2.Zero, Col_Rectangle.Width / 64f, SpriteEffects.None, 0);
             }
         }
 
@@ -411,7 +411,7 @@ namespace EvsaVex
                 HaveShield = false;
                 SpeedUpEnemys = false;
                 SlowDownEnemys = false;
-                ShringEnemys = false;
+                ShrinkEnemys = false;
                 #endregion
                 if (CurrentBonus == 0)
                 {
@@ -438,7 +438,7 @@ namespace EvsaVex
                 if (CurrentBonus == 5)
                 {
                     HaveShield = true;
-                    SheildTimer += dt;
+                    ShieldTimer += dt;
                 }
                 if (CurrentBonus == 6)
                 {
@@ -450,8 +450,8 @@ namespace EvsaVex
                 }
                 if (CurrentBonus == 8)
                 {
-                    ShringEnemys = true;
-                    HaveSrankEnemys = true;
+                    ShrinkEnemys = true;
+                    HaveShrankEnemys = true;
                 }
                 if (CurrentBonus == 9)
                 {
@@ -479,7 +479,7 @@ namespace EvsaVex
                 HaveShield = false;
                 SpeedUpEnemys = false;
                 SlowDownEnemys = false;
-                ShringEnemys = false;
+                ShrinkEnemys = false;
                 #endregion
             }
         }

@@ -92,7 +92,7 @@ namespace BeachBubbles.Tests
             Assert.True(Vector2.Distance(engine.Level_Editor_Enemys_StartLoc[1], engine.Enemys[1]._Pos) <= 5); // reset, then its own step
 
             game.Frame(1000);
-            engine.PlayerOne.Setbonuss(5, 10000);
+            engine.PlayerOne.SetBonus(5, 10000);
             engine.Enemys[1]._Pos = engine.PlayerOne._Pos;
             game.Frame();
             Assert.Equal(2, engine.PlayerOne.Lives);

@@ -113,7 +113,7 @@ namespace BeachBubbles.Tests
         {
             PlayerClass player = game.Engine.PlayerOne;
             player._Pos = new Vector2(300, 300);
-            player.Setbonuss(bonus, 1000);
+            player.SetBonus(bonus, 1000);
             Step(16, Keys.Right);
             Assert.Equal(300 + step, player._Pos.X, 3);
         }
@@ -127,37 +127,37 @@ namespace BeachBubbles.Tests
             engine.EnemyPointer = 1;
             player._Pos = new Vector2(600, 300);
 
-            player.Setbonuss(3, 1000);
+            player.SetBonus(3, 1000);
             Step(16);
             Assert.True(player.Col_Rectangle.Width > 64 && player.Col_Rectangle.Height > 86);
-            player.Setbonuss(5, 1000);
+            player.SetBonus(5, 1000);
             Step(16);
             Assert.True(player.HaveShield);
-            player.Setbonuss(6, 1000);
+            player.SetBonus(6, 1000);
             Step(16);
             Assert.True(player.SlowDownEnemys && !player.HaveShield);
-            player.Setbonuss(7, 1000);
+            player.SetBonus(7, 1000);
             Step(16);
             Assert.True(player.SpeedUpEnemys && !player.SlowDownEnemys);
-            player.Setbonuss(9, 1000);
+            player.SetBonus(9, 1000);
             Step(16);
             Assert.Equal(Vector2.Zero, Step(engine.Enemys[0], 16));
-            player.Setbonuss(8, 1000);
+            player.SetBonus(8, 1000);
             Step(16);
-            Assert.True(player.ShringEnemys && player.HaveSrankEnemys);
-            player.Setbonuss(10, 1000);
+            Assert.True(player.ShrinkEnemys && player.HaveShrankEnemys);
+            player.SetBonus(10, 1000);
             Step(16);
             Assert.Equal(4, player.Lives);
-            player.Setbonuss(4, 1000);
+            player.SetBonus(4, 1000);
             Step(16);
             Assert.True(player.Col_Rectangle.Width < 64 && player.Col_Rectangle.Height < 86);
 
-            player.Setbonuss(5, 100);
+            player.SetBonus(5, 100);
             Step(16);
             Step(100);
             Assert.True(player.HaveShield);
             Step(16);
-            Assert.False(player.HaveShield || player.SlowDownEnemys || player.SpeedUpEnemys || player.ShringEnemys);
+            Assert.False(player.HaveShield || player.SlowDownEnemys || player.SpeedUpEnemys || player.ShrinkEnemys);
         }
 
         EnemyClass Enemy(int type, Vector2 at, Vector2 player)
@@ -215,7 +215,7 @@ namespace BeachBubbles.Tests
         {
             PlayerClass player = game.Engine.PlayerOne;
             EnemyClass enemy = Enemy(1, new Vector2(560, 300), new Vector2(600, 300));
-            player.Setbonuss(8, 10);
+            player.SetBonus(8, 10);
             Step(16);
             Step(enemy, 16); // half of the 96 px sheet would reach the player
             Assert.Equal(3, player.Lives);
