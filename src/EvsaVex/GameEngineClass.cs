@@ -51,11 +51,11 @@ namespace EvsaVex
 
         public Game1 Parent;
         public MessageBoxClass Handler_Message;
-        public FontClass Hander_Font;
-        public GetDeviceClass Hander_Storage_Device;
-        public LevelData Hander_Level_Saving_And_Loading;
-        public SoundSystem Hander_Sound;
-        public PlayerData Hander_Player_Saving_And_Loading;
+        public FontClass Handler_Font;
+        public GetDeviceClass Handler_Storage_Device;
+        public LevelData Handler_Level_Saving_And_Loading;
+        public SoundSystem Handler_Sound;
+        public PlayerData Handler_Player_Saving_And_Loading;
 
         public GamePadState Pad1, LastPad1;
 
@@ -162,13 +162,13 @@ namespace EvsaVex
 
             Handler_Message = new MessageBoxClass(Parent.Content);
 
-            Hander_Font = new FontClass(Parent.Content);
+            Handler_Font = new FontClass(Parent.Content);
 
-            Hander_Storage_Device = new GetDeviceClass(Parent.Content, null, this);
+            Handler_Storage_Device = new GetDeviceClass(Parent.Content, null, this);
 
-            Hander_Level_Saving_And_Loading = new LevelData(this, "");
+            Handler_Level_Saving_And_Loading = new LevelData(this, "");
 
-            Hander_Sound = new SoundSystem(Parent.Content, this);
+            Handler_Sound = new SoundSystem(Parent.Content, this);
 
             Menu = new MenuClass(this);
         }
@@ -266,19 +266,19 @@ namespace EvsaVex
 
                 if (time.TotalGameTime.Seconds > 1)
                 {
-                    Hander_Storage_Device.Update(CurrentPad, ref time);
+                    Handler_Storage_Device.Update(CurrentPad, ref time);
                     if (LoadPlayerData)
                     {
-                        if (Hander_Storage_Device.GotDevice == 2)
+                        if (Handler_Storage_Device.GotDevice == 2)
                         {
                             try
                             {
                                 LoadPlayerData = false;
-                                Hander_Player_Saving_And_Loading.LoadLevel("gamesave.sav", Hander_Storage_Device.MainDevice);
+                                Handler_Player_Saving_And_Loading.LoadLevel("gamesave.sav", Handler_Storage_Device.MainDevice);
                             }
                             catch
                             {
-                                Hander_Storage_Device.getdevice(ref time, CurrentPad);
+                                Handler_Storage_Device.getdevice(ref time, CurrentPad);
                             }
                         }
                     }
@@ -419,7 +419,7 @@ namespace EvsaVex
                     {
                         InGameMenu = false;
                         GameMode = false;
-                        Hander_Sound.setmode("menu");
+                        Handler_Sound.setmode("menu");
                     }
                     //pad1
                     if ((kb.IsKeyDown(Keys.A) & lastkb.IsKeyUp(Keys.A)) || Pad1.Buttons.A == ButtonState.Pressed)
@@ -441,7 +441,7 @@ namespace EvsaVex
                 }
             }
 
-            Hander_Sound.Update();
+            Handler_Sound.Update();
 
             lastkb = kb;
             LastPad1 = Pad1;
@@ -594,7 +594,7 @@ namespace EvsaVex
 
             //draw message boxe localy
             guiBatch.Begin();
-            Handler_Message.Draw(ref guiBatch, Hander_Font.DebugFontLarge, Hander_Font.DebugFont);
+            Handler_Message.Draw(ref guiBatch, Handler_Font.DebugFontLarge, Handler_Font.DebugFont);
             guiBatch.End();
         }
 
@@ -622,17 +622,17 @@ namespace EvsaVex
 
                     if (PlayerOne.Lives > 0)
                     {
-                        guiBatch.DrawString(Hander_Font.DebugFontLarge, "Resume", new Vector2(100 * 6 + 2, 100 * 3 + 2), Color.Blue, 0, Vector2.Zero, 1f, SpriteEffects.None, 0);
-                        guiBatch.DrawString(Hander_Font.DebugFontLarge, "Resume", new Vector2(100 * 6, 100 * 3), Color.White);
+                        guiBatch.DrawString(Handler_Font.DebugFontLarge, "Resume", new Vector2(100 * 6 + 2, 100 * 3 + 2), Color.Blue, 0, Vector2.Zero, 1f, SpriteEffects.None, 0);
+                        guiBatch.DrawString(Handler_Font.DebugFontLarge, "Resume", new Vector2(100 * 6, 100 * 3), Color.White);
                     }
                     else
                     {
-                        guiBatch.DrawString(Hander_Font.DebugFontLarge, "Retry", new Vector2(100 * 6 + 2, 100 * 3 + 2), Color.Blue, 0, Vector2.Zero, 1f, SpriteEffects.None, 0);
-                        guiBatch.DrawString(Hander_Font.DebugFontLarge, "Retry", new Vector2(100 * 6, 100 * 3), Color.White);
+                        guiBatch.DrawString(Handler_Font.DebugFontLarge, "Retry", new Vector2(100 * 6 + 2, 100 * 3 + 2), Color.Blue, 0, Vector2.Zero, 1f, SpriteEffects.None, 0);
+                        guiBatch.DrawString(Handler_Font.DebugFontLarge, "Retry", new Vector2(100 * 6, 100 * 3), Color.White);
                     }
                     guiBatch.Draw(ButtonA, new Vector2(500, 290), Color.White);
-                    guiBatch.DrawString(Hander_Font.DebugFontLarge, "Exit", new Vector2(100 * 6 + 2, 100 * 4 + 2), Color.Blue);
-                    guiBatch.DrawString(Hander_Font.DebugFontLarge, "Exit", new Vector2(100 * 6, 100 * 4), Color.White);
+                    guiBatch.DrawString(Handler_Font.DebugFontLarge, "Exit", new Vector2(100 * 6 + 2, 100 * 4 + 2), Color.Blue);
+                    guiBatch.DrawString(Handler_Font.DebugFontLarge, "Exit", new Vector2(100 * 6, 100 * 4), Color.White);
                     guiBatch.Draw(ButtonB, new Vector2(500, 390), Color.White);
 
                 }
@@ -667,12 +667,12 @@ namespace EvsaVex
 
             if (kb.IsKeyDown(Keys.LeftControl) & kb.IsKeyDown(Keys.S) & lastkb.IsKeyUp(Keys.S))
             {
-                Hander_Level_Saving_And_Loading.SaveLevel("level" + CurrentLevel.ToString() + ".lvl", Hander_Storage_Device.MainDevice);
+                Handler_Level_Saving_And_Loading.SaveLevel("level" + CurrentLevel.ToString() + ".lvl", Handler_Storage_Device.MainDevice);
             }
 
             if (kb.IsKeyDown(Keys.LeftControl) & kb.IsKeyDown(Keys.L) & lastkb.IsKeyUp(Keys.L))
             {
-                Hander_Level_Saving_And_Loading.LoadLevel("level" + CurrentLevel.ToString() + ".lvl", Hander_Storage_Device.MainDevice);
+                Handler_Level_Saving_And_Loading.LoadLevel("level" + CurrentLevel.ToString() + ".lvl", Handler_Storage_Device.MainDevice);
             }
 
             if (kb.IsKeyDown(Keys.LeftControl) & kb.IsKeyDown(Keys.N) & lastkb.IsKeyUp(Keys.N))
@@ -834,14 +834,14 @@ namespace EvsaVex
             }
             if (Level_Editor_Current_Type == 8)
             {
-                guiBatch.DrawString(Hander_Font.DebugFont, "Enimy type: " + Current_Enemy_Selected.ToString(), new Vector2(100, 600), Color.White);
+                guiBatch.DrawString(Handler_Font.DebugFont, "Enimy type: " + Current_Enemy_Selected.ToString(), new Vector2(100, 600), Color.White);
             }
             guiBatch.Draw(_Texture_Down_Arrow, new Vector2((float)64 + 65 * Level_Editor_Current_Type, 0), Color.White);
 
             // draw mouse
             guiBatch.Draw(_Texture_Mouse, new Vector2(GameMouse.X, GameMouse.Y), Color.White);
 
-            guiBatch.DrawString(Hander_Font.DebugFont, "Level " + CurrentLevel.ToString(), new Vector2(1100, 600), Color.White);
+            guiBatch.DrawString(Handler_Font.DebugFont, "Level " + CurrentLevel.ToString(), new Vector2(1100, 600), Color.White);
 
             guiBatch.End();
             #endregion
@@ -865,7 +865,7 @@ namespace EvsaVex
                     if (Menu.Worlds[i - 1] < 7)
                     {
                         // go to next world
-                        Hander_Level_Saving_And_Loading.LoadLevel(Parent.Content.RootDirectory + @"\levels\level" + (((i - 1) * 6) + Menu.Worlds[i - 1]).ToString() + @".lvl", Hander_Storage_Device.MainDevice);
+                        Handler_Level_Saving_And_Loading.LoadLevel(Parent.Content.RootDirectory + @"\levels\level" + (((i - 1) * 6) + Menu.Worlds[i - 1]).ToString() + @".lvl", Handler_Storage_Device.MainDevice);
                         Menu.CurrentWorld = (byte)(i - 1);
                         ResetLevel();
                         Ufo_Pos = new Vector2(-300, 50);
@@ -880,7 +880,7 @@ namespace EvsaVex
                         }
                         GameMode = true;
 
-                        Hander_Sound.SkipTrack();
+                        Handler_Sound.SkipTrack();
                         return;
                     }
                     else
@@ -889,12 +889,12 @@ namespace EvsaVex
                         Menu.Worlds[i - 1] = 1;
                         Menu.WorldsCompleted[i - 1] = true;
                         GameMode = false;
-                        if (Hander_Storage_Device.GotDevice == 2)
+                        if (Handler_Storage_Device.GotDevice == 2)
                         {
                             //save current progress
                             try
                             {
-                                Hander_Player_Saving_And_Loading.SaveLevel("gamesave.sav", Hander_Storage_Device.MainDevice);
+                                Handler_Player_Saving_And_Loading.SaveLevel("gamesave.sav", Handler_Storage_Device.MainDevice);
                             }
                             catch
                             {

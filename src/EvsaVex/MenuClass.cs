@@ -7,7 +7,7 @@ public class MenuClass
 	public Microsoft.Xna.Framework.Graphics.Texture2D MenuSelectScreen;
 	private Microsoft.Xna.Framework.Graphics.Texture2D HiddenGirl;
 	private Microsoft.Xna.Framework.Graphics.Texture2D picturelocked;
-	public MenuHanderClass Buttons;
+	public MenuHandlerClass Buttons;
 	private GameEngineClass Parent;
 	private Microsoft.Xna.Framework.Graphics.Texture2D CreditsTexture;
 	private string CurrentMenu = "splashscreen";
@@ -24,9 +24,9 @@ public class MenuClass
 		}
 		
 		this.Parent = theparent;
-		this.Buttons = new MenuHanderClass(theparent, new Microsoft.Xna.Framework.Vector2(480f, 350f));
-		this.Buttons.OnButtonPressed += new MenuHanderClass.ButtonPressed(this.OnButtonClicked);
-		this.Buttons.ClearedMenu += new MenuHanderClass.MenuCleared(this.OnMenuCleared);
+		this.Buttons = new MenuHandlerClass(theparent, new Microsoft.Xna.Framework.Vector2(480f, 350f));
+		this.Buttons.OnButtonPressed += new MenuHandlerClass.ButtonPressed(this.OnButtonClicked);
+		this.Buttons.ClearedMenu += new MenuHandlerClass.MenuCleared(this.OnMenuCleared);
 	}
 
 	public void LoadContent(Microsoft.Xna.Framework.Content.ContentManager Content)
@@ -209,10 +209,10 @@ public class MenuClass
 	public void DrawSplashScreen(ref Microsoft.Xna.Framework.Graphics.SpriteBatch sb)
 	{
 		sb.Draw(this.MenuSelectScreen, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Color.White);
-		sb.DrawString(Parent.Hander_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(386f, 406f), Microsoft.Xna.Framework.Color.DarkBlue);
-		sb.DrawString(Parent.Hander_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(382f, 402f), Microsoft.Xna.Framework.Color.Blue);
-		sb.DrawString(Parent.Hander_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(378f, 398f), Microsoft.Xna.Framework.Color.Blue);
-		sb.DrawString(Parent.Hander_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(380f, 400f), Microsoft.Xna.Framework.Color.White);
+		sb.DrawString(Parent.Handler_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(386f, 406f), Microsoft.Xna.Framework.Color.DarkBlue);
+		sb.DrawString(Parent.Handler_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(382f, 402f), Microsoft.Xna.Framework.Color.Blue);
+		sb.DrawString(Parent.Handler_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(378f, 398f), Microsoft.Xna.Framework.Color.Blue);
+		sb.DrawString(Parent.Handler_Font.DebugFontExtraLarge, "Press A TO START", new Microsoft.Xna.Framework.Vector2(380f, 400f), Microsoft.Xna.Framework.Color.White);
 	}
 
 	public void UpdateSplashScreen()
@@ -230,9 +230,9 @@ public class MenuClass
 
 		if (this.Parent.kb.IsKeyDown(Microsoft.Xna.Framework.Input.Keys.Enter) || this.Parent.Pad1.Buttons.A == Microsoft.Xna.Framework.Input.ButtonState.Pressed)
 		{
-			this.Parent.Hander_Player_Saving_And_Loading = new PlayerData(this.Parent);
-			this.Parent.Hander_Storage_Device = new GetDeviceClass(this.Parent.Parent.Content, null, this.Parent);
-			this.Parent.Hander_Storage_Device.getdevice(ref this.Parent.GloableTime, this.Parent.CurrentPad);
+			this.Parent.Handler_Player_Saving_And_Loading = new PlayerData(this.Parent);
+			this.Parent.Handler_Storage_Device = new GetDeviceClass(this.Parent.Parent.Content, null, this.Parent);
+			this.Parent.Handler_Storage_Device.getdevice(ref this.Parent.GloableTime, this.Parent.CurrentPad);
 			this.Parent.LoadPlayerData = true;
 			this.CurrentMenu = "mainmenu";
 			this.Buttons.Clear();
@@ -319,7 +319,7 @@ public class MenuClass
 			this.Buttons.Add_Menu_Item("World 8", new Microsoft.Xna.Framework.Vector2(960f, 300f));
 			this.Buttons.Add_Menu_Item("World 9", new Microsoft.Xna.Framework.Vector2(960f, 400f));
 			this.CurrentMenu = "gallery";
-			this.Parent.Hander_Sound.setmode("gallery");
+			this.Parent.Handler_Sound.setmode("gallery");
 			return;
 		}
 	
@@ -386,7 +386,7 @@ public class MenuClass
 				
 					if (paladin >= 8 || name != "world 5")
 					{
-						this.Parent.Hander_Sound.setmode("game");
+						this.Parent.Handler_Sound.setmode("game");
 						if (!Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode)
 						{
 							Parent.IsNotavalibleindemo = false;
@@ -401,7 +401,7 @@ public class MenuClass
 						
 						}
 					
-						this.Parent.Hander_Level_Saving_And_Loading.LoadLevel(this.Parent.Parent.Content.RootDirectory + "\\levels\\level" + ((a - 1) * 6 + this.Worlds[a - 1]).ToString() + ".lvl", this.Parent.Hander_Storage_Device.MainDevice);
+						this.Parent.Handler_Level_Saving_And_Loading.LoadLevel(this.Parent.Parent.Content.RootDirectory + "\\levels\\level" + ((a - 1) * 6 + this.Worlds[a - 1]).ToString() + ".lvl", this.Parent.Handler_Storage_Device.MainDevice);
 						this.CurrentWorld = (byte)(a - 1);
 						this.Parent.ResetLevel();
 						this.Parent.Ufo_Pos = new Microsoft.Xna.Framework.Vector2(-300f, 50f);
@@ -479,7 +479,7 @@ public class MenuClass
 				this.Buttons.Add_Menu_Item("Credits");
 				this.Buttons.Add_Menu_Item("Exit");
 				this.Parent.GameMode = false;
-				this.Parent.Hander_Sound.setmode("menu");
+				this.Parent.Handler_Sound.setmode("menu");
 			}
 		
 		}

@@ -315,7 +315,7 @@ namespace EvsaVex
                     {
                         Parent._Tiles[i, j]._Collected = true;
 
-                        Parent.Hander_Sound.EffectSystem.Bubble.Play();
+                        Parent.Handler_Sound.EffectSystem.Bubble.Play();
                         Parent.BubbleAnimation.Add(new GameEngineClass.BubbleAniamtionStrut(Parent.Parent.Content.Load<Texture2D>("imgs\\gui\\bubbleflash"), new Vector2(i * 32, j * 32) + Parent.DrawOffset));
                     }
 

@@ -174,7 +174,7 @@ namespace EvsaVex {
         }
     }
 
-    public class MenuHanderClass {
+    public class MenuHandlerClass {
         public delegate void ButtonPressed(String buttonname);
         public delegate void MenuCleared();
         public ButtonPressed OnButtonPressed;
@@ -198,7 +198,7 @@ namespace EvsaVex {
         public MenuCleared ClearedMenu;
         System.Collections.Generic.Queue<string> Add_Menu_Queue = new System.Collections.Generic.Queue<string>();
         System.Collections.Generic.Queue<Vector2> Add_Menu_Queue_Vector = new System.Collections.Generic.Queue<Vector2>();
-        public MenuHanderClass(GameEngineClass theparent, Vector2 drawpos) {
+        public MenuHandlerClass(GameEngineClass theparent, Vector2 drawpos) {
             Parent = theparent;
             DrawPos = drawpos;
             _Defaut_Draw_Pos = drawpos;
@@ -225,7 +225,7 @@ namespace EvsaVex {
         public void Add_Menu_Item(String button_name) {
             if (DelayTimer <= 0) {
                 Button_Texts.Add(button_name);
-                TextAni.Add(new BelreRo.TextAnimation(Parent.Hander_Font.DebugFontLarge, button_name, new Vector2(640 - Parent.Hander_Font.DebugFontLarge.MeasureString(button_name).X / 2, DrawPos.Y + (Number_Of_Options * 50))));
+                TextAni.Add(new BelreRo.TextAnimation(Parent.Handler_Font.DebugFontLarge, button_name, new Vector2(640 - Parent.Handler_Font.DebugFontLarge.MeasureString(button_name).X / 2, DrawPos.Y + (Number_Of_Options * 50))));
                 AniEngine.Add(TextAni[Number_Of_Options]);
                 if (this.Number_Of_Options == 0) {
                     AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[0], Color.Red, 0, 1000, BelreRo.ModifyerEffects.Reverse));
@@ -241,7 +241,7 @@ namespace EvsaVex {
         public void Add_Menu_Item(String button_name, Vector2 pos) {
             if (DelayTimer <= 0) {
                 Button_Texts.Add(button_name);
-                TextAni.Add(new BelreRo.TextAnimation(Parent.Hander_Font.DebugFontLarge, button_name, new Vector2(pos.X - Parent.Hander_Font.DebugFontLarge.MeasureString(button_name).X / 2, pos.Y)));
+                TextAni.Add(new BelreRo.TextAnimation(Parent.Handler_Font.DebugFontLarge, button_name, new Vector2(pos.X - Parent.Handler_Font.DebugFontLarge.MeasureString(button_name).X / 2, pos.Y)));
                 AniEngine.Add(TextAni[Number_Of_Options]);
                 if (this.Number_Of_Options == 0) {
                     AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[0], Color.Red, 0, 1000, BelreRo.ModifyerEffects.Reverse));
@@ -267,14 +267,14 @@ namespace EvsaVex {
                 AniEngine.RemoveMods(TextAni[Current_Option]);
                 AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.White, 0, 1000, BelreRo.ModifyerEffects.None));
                 AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 1, 0, 1000, BelreRo.ModifyerEffects.None));
-                Parent.Hander_Sound.EffectSystem.Ui_Move.Play();
+                Parent.Handler_Sound.EffectSystem.Ui_Move.Play();
                 Current_Option--;
                 AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.Red, 0, 1000, BelreRo.ModifyerEffects.Reverse));
                 AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 0.7f, 0, 1000, BelreRo.ModifyerEffects.Reverse));
 
             }
             else {
-                Parent.Hander_Sound.EffectSystem.Ui_Error.Play();
+                Parent.Handler_Sound.EffectSystem.Ui_Error.Play();
             }
         }
         void MoveDown() {
@@ -283,13 +283,13 @@ namespace EvsaVex {
                 AniEngine.RemoveMods(TextAni[Current_Option]);
                 AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.White, 0, 1000, BelreRo.ModifyerEffects.None));
                 AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 1, 0, 1000, BelreRo.ModifyerEffects.None));
-                Parent.Hander_Sound.EffectSystem.Ui_Move.Play();
+                Parent.Handler_Sound.EffectSystem.Ui_Move.Play();
                 Current_Option++;
                 AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.Red, 0, 1000, BelreRo.ModifyerEffects.Reverse));
                 AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 0.7f, 0, 1000, BelreRo.ModifyerEffects.Reverse));
             }
             else {
-                Parent.Hander_Sound.EffectSystem.Ui_Error.Play();
+                Parent.Handler_Sound.EffectSystem.Ui_Error.Play();
             }
         }
         void MoveRight() {
@@ -298,7 +298,7 @@ namespace EvsaVex {
                     AniEngine.RemoveMods(TextAni[Current_Option]);
                     AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.White, 0, 1000, BelreRo.ModifyerEffects.None));
                     AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 1, 0, 1000, BelreRo.ModifyerEffects.None));
-                    Parent.Hander_Sound.EffectSystem.Ui_Move.Play();
+                    Parent.Handler_Sound.EffectSystem.Ui_Move.Play();
                     Current_Option += 3;
                     AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.Red, 0, 1000, BelreRo.ModifyerEffects.Reverse));
                     AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 0.7f, 0, 1000, BelreRo.ModifyerEffects.Reverse));
@@ -311,7 +311,7 @@ namespace EvsaVex {
                     AniEngine.RemoveMods(TextAni[Current_Option]);
                     AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.White, 0, 1000, BelreRo.ModifyerEffects.None));
                     AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 1, 0, 1000, BelreRo.ModifyerEffects.None));
-                    Parent.Hander_Sound.EffectSystem.Ui_Move.Play();
+                    Parent.Handler_Sound.EffectSystem.Ui_Move.Play();
                     Current_Option -= 3;
                     AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.Red, 0, 1000, BelreRo.ModifyerEffects.Reverse));
                     AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 0.7f, 0, 1000, BelreRo.ModifyerEffects.Reverse));
@@ -358,10 +358,10 @@ namespace EvsaVex {
                     Button_Texts.Add(b);
                     if (Add_Menu_Queue_Vector.Count > 0) {
                         Vector2 ba = Add_Menu_Queue_Vector.Dequeue();
-                        TextAni.Add(new BelreRo.TextAnimation(Parent.Hander_Font.DebugFontLarge, b, new Vector2(ba.X - Parent.Hander_Font.DebugFontLarge.MeasureString(b).X / 2, ba.Y)));
+                        TextAni.Add(new BelreRo.TextAnimation(Parent.Handler_Font.DebugFontLarge, b, new Vector2(ba.X - Parent.Handler_Font.DebugFontLarge.MeasureString(b).X / 2, ba.Y)));
                     }
                     else {
-                        TextAni.Add(new BelreRo.TextAnimation(Parent.Hander_Font.DebugFontLarge, b, new Vector2(640 - Parent.Hander_Font.DebugFontLarge.MeasureString(b).X / 2, DrawPos.Y + (Number_Of_Options * 50))));
+                        TextAni.Add(new BelreRo.TextAnimation(Parent.Handler_Font.DebugFontLarge, b, new Vector2(640 - Parent.Handler_Font.DebugFontLarge.MeasureString(b).X / 2, DrawPos.Y + (Number_Of_Options * 50))));
                     }
                     AniEngine.Add(TextAni[Number_Of_Options]);
                     if (this.Number_Of_Options == 0) {

@@ -18,7 +18,7 @@ namespace BeachBubbles.Tests
 
         TextAnimation Text()
         {
-            return new TextAnimation(game.Engine.Hander_Font.DebugFont, "Hi", Vector2.Zero);
+            return new TextAnimation(game.Engine.Handler_Font.DebugFont, "Hi", Vector2.Zero);
         }
 
         static float[] Run(BaseModifyer modifyer, int updates)
@@ -69,7 +69,7 @@ namespace BeachBubbles.Tests
         [Fact]
         public void ASingleLetterModifyerStartsFromThatLettersOwnValues()
         {
-            TextAnimation text = new TextAnimation(game.Engine.Hander_Font.DebugFont, "Hi", new Vector2(200, 100));
+            TextAnimation text = new TextAnimation(game.Engine.Handler_Font.DebugFont, "Hi", new Vector2(200, 100));
             text._Text_Animation[1].Scale = 2;
             text._Text_Animation[1]._Rot = 1;
             Vector2 end = text._Text_Animation[1]._Pos_Off_Set + new Vector2(30, 0);

@@ -114,8 +114,8 @@ namespace BeachBubbles.Tests
                 File.Delete(copy);
             }
 
-            engine.Hander_Storage_Device.GotDevice = 1; // no device: saving disabled
-            engine.Hander_Storage_Device.MainDevice = null;
+            engine.Handler_Storage_Device.GotDevice = 1; // no device: saving disabled
+            engine.Handler_Storage_Device.MainDevice = null;
             game.Tap(Keys.LeftControl, Keys.Right);
             game.Tap(Keys.LeftControl, Keys.S);
             Assert.False(File.Exists(Path.Combine(game.Saves, "level3.lvl")));

@@ -39,7 +39,7 @@ namespace BeachBubbles.Tests
         public void TheMenusAnswerAfterTheCreditsAndAfterPlayingWorldTwo()
         {
             game.ToMainMenu();
-            MenuHanderClass buttons = game.Engine.Menu.Buttons;
+            MenuHandlerClass buttons = game.Engine.Menu.Buttons;
             for (int i = 0; i < 3; i++)
                 game.Tap(Keys.Down);
             game.Tap(Keys.Enter);

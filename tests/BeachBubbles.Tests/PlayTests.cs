@@ -43,7 +43,7 @@ namespace BeachBubbles.Tests
             Assert.Equal(2, engine.EnemyPointer);
             Assert.Equal(new Vector2(512, 64), engine.Enemys[0]._Pos);
             Assert.Equal(new Vector2(512, 512), engine.Enemys[1]._Pos);
-            Assert.Equal("Future Cha Cha", engine.Hander_Sound.Tracks[engine.Hander_Sound.currenttrack].Name);
+            Assert.Equal("Future Cha Cha", engine.Handler_Sound.Tracks[engine.Handler_Sound.currenttrack].Name);
 
             for (int i = 0; i < 3; i++)
                 game.Frame(1000);

@@ -18,9 +18,9 @@ namespace BeachBubbles.Tests
             game.Restart(); // an empty board
         }
 
-        MenuHanderClass Menu(int items)
+        MenuHandlerClass Menu(int items)
         {
-            MenuHanderClass menu = new MenuHanderClass(game.Engine, new Vector2(480, 350));
+            MenuHandlerClass menu = new MenuHandlerClass(game.Engine, new Vector2(480, 350));
             menu.LoadContent(game.Game.Content);
             menu.OnButtonPressed = name => { };
             for (int i = 1; i <= items; i++)
@@ -28,7 +28,7 @@ namespace BeachBubbles.Tests
             return menu;
         }
 
-        static int Press(MenuHanderClass menu, Keys key)
+        static int Press(MenuHandlerClass menu, Keys key)
         {
             menu.Update(new KeyboardState(key), new KeyboardState(), 16);
             return menu.Current_Option;
@@ -37,11 +37,11 @@ namespace BeachBubbles.Tests
         [Fact]
         public void AListStopsAtItsEndsAndTheWorldGridMovesByRowsAndColumns()
         {
-            MenuHanderClass list = Menu(3);
+            MenuHandlerClass list = Menu(3);
             Assert.Equal(0, Press(list, Keys.Up));
             Assert.Equal(new[] { 1, 2, 2 }, new[] { Press(list, Keys.Down), Press(list, Keys.Down), Press(list, Keys.Down) });
 
-            MenuHanderClass grid = Menu(9);
+            MenuHandlerClass grid = Menu(9);
             Assert.Equal(new[] { 3, 6, 6, 7, 6, 3, 0, 0 }, new[] { Press(grid, Keys.Down), Press(grid, Keys.Down), Press(grid, Keys.Down),
                 Press(grid, Keys.Right), Press(grid, Keys.Left), Press(grid, Keys.Up), Press(grid, Keys.Up), Press(grid, Keys.Up) });
         }
@@ -49,7 +49,7 @@ namespace BeachBubbles.Tests
         [Fact]
         public void ClearingWithADelayQueuesTheNewItemsUntilItRunsOut()
         {
-            MenuHanderClass menu = Menu(2);
+            MenuHandlerClass menu = Menu(2);
             bool cleared = false;
             menu.ClearedMenu = () => cleared = true;
             menu.Clear_Buttons(100);

@@ -27,8 +27,8 @@ namespace BeachBubbles.Tests
             Assert.Equal(14, engine._Textures_Tiles.Length);
             for (int i = 0; i < 14; i++)
                 Assert.Equal("imgs/tiles/tile" + i.ToString("00"), engine._Textures_Tiles[i].Name);
-            Assert.NotNull(engine.Hander_Font.DebugFontExtraLarge);
-            Assert.NotNull(engine.Hander_Sound.EffectSystem.Bubble);
+            Assert.NotNull(engine.Handler_Font.DebugFontExtraLarge);
+            Assert.NotNull(engine.Handler_Sound.EffectSystem.Bubble);
             Assert.Equal(new Color(40, 120, 200), game.Pixel(100, 100)); // menuscreen behind "Press A TO START"
         }
 
@@ -36,11 +36,11 @@ namespace BeachBubbles.Tests
         public void EnterOnTheSplashScreenOpensTheSaveAndShowsTheMainMenu()
         {
             game.ToMainMenu();
-            Assert.Equal(2, game.Engine.Hander_Storage_Device.GotDevice);
+            Assert.Equal(2, game.Engine.Handler_Storage_Device.GotDevice);
             Assert.True(File.Exists(Path.Combine(game.Saves, "gamesave.sav")));
             Assert.Equal(new[] { "Play", "Gallery", "Purchase", "Credits", "Exit" }, game.Engine.Menu.Buttons.Button_Texts);
 
-            game.Engine.Hander_Player_Saving_And_Loading.LoadLevel("gamesave.sav", null); // saving disabled
+            game.Engine.Handler_Player_Saving_And_Loading.LoadLevel("gamesave.sav", null); // saving disabled
             Assert.False(game.Engine.Menu.WorldsCompleted[0]);
         }
 
@@ -79,7 +79,7 @@ namespace BeachBubbles.Tests
         {
             game.Restart();
             game.Frame();
-            SoundSystem sound = game.Engine.Hander_Sound;
+            SoundSystem sound = game.Engine.Handler_Sound;
             Assert.Equal("Chee Zee Beach", sound.Tracks[sound.currenttrack].Name);
             Assert.True(sound.Tracks[sound.currenttrack].IsPlaying);
 
