@@ -128,7 +128,7 @@ namespace BelreRo
                 //once its done set the end value and get rid of it
                 if (Modifyers[x].LifeTime >= Modifyers[x].Duration && Modifyers[x].Effect == ModifyerEffects.None)
                 {
-                    Modifyers[x].Compleate();
+                    Modifyers[x].Complete();
                     Modifyers.Remove(Modifyers[x]);
                     x--;
                 }

@@ -26,7 +26,7 @@ namespace EvsaVex
     [Serializable]
     public class PlayerData
     {
-        public float PercentCompleate;
+        public float PercentComplete;
         public PlayerDatuma Level;
         public GameEngineClass Parent;
 

@@ -77,8 +77,8 @@ namespace EvsaVex
         public Texture2D[] Pics = new Texture2D[9];
         public Texture2D[] BlackOutPics = new Texture2D[9];
 
-        bool LevelCompleatedFade = false;
-        float LevelCompleatedTimer = 1000; // fade time
+        bool LevelCompletedFade = false;
+        float LevelCompletedTimer = 1000; // fade time
 
         public Rectangle[] Sections = new Rectangle[6];
 
@@ -293,19 +293,19 @@ namespace EvsaVex
                 }
                 else if (InGameMenu == false & GameMode == true)
                 {
-                    if (LevelCompleatedFade)
+                    if (LevelCompletedFade)
                     {
-                        if (LevelCompleatedTimer <= 0)
+                        if (LevelCompletedTimer <= 0)
                         {
                             if (delaytimer <= 0)
                             {
-                                LevelCompleatedFade = false;
+                                LevelCompletedFade = false;
                                 // check for next level
-                                RunLevelCompleate();
+                                RunLevelComplete();
                             }
                             else delaytimer -= (float)time.ElapsedGameTime.TotalMilliseconds;
                         }
-                        else LevelCompleatedTimer -= (float)time.ElapsedGameTime.TotalMilliseconds;
+                        else LevelCompletedTimer -= (float)time.ElapsedGameTime.TotalMilliseconds;
                     }
                     else
                     {
@@ -332,7 +332,7 @@ namespace EvsaVex
 
                             PlayerOne.Update(ref time, this);
 
-                            bool Is_Level_Compleate_Yet = true;
+                            bool Is_Level_Complete_Yet = true;
 
                             #region Check Timer & level compleate
                             for (Int32 x = 0; x < _Max_Tile_Hoz; x++)
@@ -340,10 +340,10 @@ namespace EvsaVex
                                 for (Int32 y = 0; y < _Max_Tile_Ver; y++)
                                 {
                                     if (_Tiles[x, y]._Type > 0 && _Tiles[x, y]._Type != 6)
-                                        if (_Tiles[x, y]._Collected == false) Is_Level_Compleate_Yet = false;
+                                        if (_Tiles[x, y]._Collected == false) Is_Level_Complete_Yet = false;
                                 }
                             }
-                            if (Is_Level_Compleate_Yet) OnLevelCompleate();
+                            if (Is_Level_Complete_Yet) OnLevelComplete();
                             #endregion
 
                             #region Update Enimys
@@ -470,7 +470,7 @@ namespace EvsaVex
                     // draw annormal game stuffs
                     gameBatch.Begin();
                     gameBatch.Draw(Pics[Menu.CurrentWorld], Vector2.Zero, Color.White);
-                    if (LevelCompleatedFade == false)
+                    if (LevelCompletedFade == false)
                     {
                         for (Int32 i2 = Menu.Worlds[Menu.CurrentWorld] - 1; i2 < 6; i2++)
                         {
@@ -483,7 +483,7 @@ namespace EvsaVex
                         {
                             if (i2 == Menu.Worlds[Menu.CurrentWorld] - 1)
                             {
-                                gameBatch.Draw(BlackOutPics[Menu.CurrentWorld], Sections[i2], Sections[i2], new Color((byte)255, (byte)255, (byte)255, (byte)(LevelCompleatedTimer / 1000 * 255)));
+                                gameBatch.Draw(BlackOutPics[Menu.CurrentWorld], Sections[i2], Sections[i2], new Color((byte)255, (byte)255, (byte)255, (byte)(LevelCompletedTimer / 1000 * 255)));
                             }
                             else
                             {
@@ -492,7 +492,7 @@ namespace EvsaVex
                         }
                     }
 
-                    if (LevelCompleatedFade == false)
+                    if (LevelCompletedFade == false)
                     {
                         #region map
                         for (Int32 x = 0; x < _Max_Tile_Hoz; x++)
@@ -850,7 +850,7 @@ namespace EvsaVex
 
         #region Game Touching
         // called by this class on lvl compleated
-        private void RunLevelCompleate()
+        private void RunLevelComplete()
         {
             if (Guide.IsTrialMode)
             {
@@ -911,13 +911,13 @@ namespace EvsaVex
             }
         }
 
-        public void OnLevelCompleate()
+        public void OnLevelComplete()
         {
             if (GameMode)
             {
                 delaytimer = 4000;
-                LevelCompleatedFade = true;
-                LevelCompleatedTimer = 1000;
+                LevelCompletedFade = true;
+                LevelCompletedTimer = 1000;
             }
         }
 

@@ -9,7 +9,7 @@ namespace EvsaVex
     [Serializable]
     public class LevelData
     {
-        public float PercentCompleate;
+        public float PercentComplete;
         public string Default_File_Loc = "";
         public Datuma Level;
         public GameEngineClass Parent;

@@ -62,7 +62,7 @@ namespace BelreRo.Modifyers
             }
         }
 
-        public virtual void Compleate()
+        public virtual void Complete()
         { }
     }
 }

@@ -31,7 +31,7 @@ namespace BelreRo.Modifyers {
             }
             base.Update(dt);
         }
-        public override void Compleate() {
+        public override void Complete() {
             if (this._Unit_To_Animate == -1) {
                 per = LifeTime / Duration;
                 for (int a = 0; a < Parent._Text.Length; a++) {
@@ -43,7 +43,7 @@ namespace BelreRo.Modifyers {
                 per = LifeTime / Duration;
                 Parent._Text_Animation[_Unit_To_Animate].Colour = EndColor;
             }
-            base.Compleate();
+            base.Complete();
         }
     }
 }

@@ -114,7 +114,7 @@ namespace BelreRo.Modifyers
             base.Update(dt);
         }
 
-        public override void Compleate()
+        public override void Complete()
         {
             //if statments set pos to the pos once animation has been complaeted
             if (_Unit_To_Animate == -1)
@@ -127,7 +127,7 @@ namespace BelreRo.Modifyers
                 per = LifeTime / Duration * (float)Math.PI;
                 Parent._Text_Animation[_Unit_To_Animate]._Pos_Off_Set = EndPos;
             }
-            base.Compleate();
+            base.Complete();
         }
     }
 }

@@ -107,7 +107,7 @@ namespace BelreRo.Modifyers
             base.Update(dt);
         }
 
-        public override void Compleate()
+        public override void Complete()
         {
             //ths is where is also gets compleatted if uneq for a spefic unit down to set the last pos in a weird case some might shoots off in the wrong way if not or its 
             if (_Unit_To_Animate == -1)
@@ -123,7 +123,7 @@ namespace BelreRo.Modifyers
                 per = LifeTime / Duration * (float)Math.PI;
                 Parent._Text_Animation[_Unit_To_Animate]._Rot = EndRot;
             }
-            base.Compleate();
+            base.Complete();
         }
 
     }

@@ -104,7 +104,7 @@ namespace BelreRo.Modifyers
             base.Update(dt);
         }
 
-        public override void Compleate()
+        public override void Complete()
         {
             if (_Unit_To_Animate == -1)
             {
@@ -120,7 +120,7 @@ namespace BelreRo.Modifyers
                 Parent._Text_Animation[_Unit_To_Animate].Scale = EndScale;
             }
 
-            base.Compleate();
+            base.Complete();
         }
 
     }
