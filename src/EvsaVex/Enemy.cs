@@ -150,7 +150,7 @@ namespace EvsaVex
                         {
                             if (Parent.Enemys[i] != null)
                             {
-                                Parent.BubbleAnimation.Add(new GameEngineClass.BubbleAniamtionStrut(Parent.Parent.Content.Load<Texture2D>("imgs/gui/flashani"), Parent.Level_Editor_Enemys_StartLoc[i] + Parent.DrawOffset, 50 * i));
+                                Parent.BubbleAnimation.Add(new GameEngineClass.BubbleAnimationClass(Parent.Parent.Content.Load<Texture2D>("imgs/gui/flashani"), Parent.Level_Editor_Enemys_StartLoc[i] + Parent.DrawOffset, 50 * i));
                             }
                         }
                         Parent.PlayerOne.ImmuneTimer = 1000;

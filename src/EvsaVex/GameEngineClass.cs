@@ -29,8 +29,8 @@ namespace EvsaVex
         public int _Max_Tile_Hoz = 36;
         public int _Max_Tile_Ver = 18;
 
-        public byte[] bonuss = new byte[11];
-        public Texture2D[] Texture_bonuss = new Texture2D[11];
+        public byte[] Bonuses = new byte[11];
+        public Texture2D[] Texture_Bonuses = new Texture2D[11];
 
         //mouse variables
         private MouseState GameMouse, LastGameMouse;
@@ -82,23 +82,23 @@ namespace EvsaVex
 
         public Rectangle[] Sections = new Rectangle[6];
 
-        private List<bonusClass> Currentbonuss = new List<bonusClass>();
+        private List<BonusClass> CurrentBonuses = new List<BonusClass>();
 
         public MenuClass Menu;
 
 
-        public class BubbleAniamtionStrut
+        public class BubbleAnimationClass
         {
             public BelreRo.AnimatedTexture2D Sprite;
             public Vector2 Pos;
             public float Delay;
-            public BubbleAniamtionStrut(Texture2D sprite, Vector2 thepos)
+            public BubbleAnimationClass(Texture2D sprite, Vector2 thepos)
             {
                 Delay = 0;
                 Sprite = new BelreRo.AnimatedTexture2D(sprite, 3, 100.0f);
                 Pos = thepos;
             }
-            public BubbleAniamtionStrut(Texture2D sprite, Vector2 thepos, float delay)
+            public BubbleAnimationClass(Texture2D sprite, Vector2 thepos, float delay)
             {
                 Sprite = new BelreRo.AnimatedTexture2D(sprite, 3, 100.0f);
                 Pos = thepos;
@@ -114,7 +114,7 @@ namespace EvsaVex
                 Sprite.Draw(time, sb, Pos, Color.White);
             }
         }
-        public List<BubbleAniamtionStrut> BubbleAnimation = new List<BubbleAniamtionStrut>();
+        public List<BubbleAnimationClass> BubbleAnimation = new List<BubbleAnimationClass>();
 
         public struct TileStruct
         {
@@ -217,17 +217,17 @@ namespace EvsaVex
             _Texture_Down_Arrow = Content.Load<Texture2D>(@"imgs\gui\downarrow");
 
 
-            Texture_bonuss[0] = Content.Load<Texture2D>("imgs\\bonuss\\bonus1");
-            Texture_bonuss[1] = Content.Load<Texture2D>("imgs\\bonuss\\bonus2");
-            Texture_bonuss[2] = Content.Load<Texture2D>("imgs\\bonuss\\bonus3");
-            Texture_bonuss[3] = Content.Load<Texture2D>("imgs\\bonuss\\bonus4");
-            Texture_bonuss[4] = Content.Load<Texture2D>("imgs\\bonuss\\bonus5");
-            Texture_bonuss[5] = Content.Load<Texture2D>("imgs\\bonuss\\bonus6_1");
-            Texture_bonuss[6] = Content.Load<Texture2D>("imgs\\bonuss\\bonus7");
-            Texture_bonuss[7] = Content.Load<Texture2D>("imgs\\bonuss\\bonus8");
-            Texture_bonuss[8] = Content.Load<Texture2D>("imgs\\bonuss\\bonus10");
-            Texture_bonuss[9] = Content.Load<Texture2D>("imgs\\bonuss\\bonus11");
-            Texture_bonuss[10] = Content.Load<Texture2D>("imgs\\bonuss\\One-Up");
+            Texture_Bonuses[0] = Content.Load<Texture2D>("imgs\\bonuss\\bonus1");
+            Texture_Bonuses[1] = Content.Load<Texture2D>("imgs\\bonuss\\bonus2");
+            Texture_Bonuses[2] = Content.Load<Texture2D>("imgs\\bonuss\\bonus3");
+            Texture_Bonuses[3] = Content.Load<Texture2D>("imgs\\bonuss\\bonus4");
+            Texture_Bonuses[4] = Content.Load<Texture2D>("imgs\\bonuss\\bonus5");
+            Texture_Bonuses[5] = Content.Load<Texture2D>("imgs\\bonuss\\bonus6_1");
+            Texture_Bonuses[6] = Content.Load<Texture2D>("imgs\\bonuss\\bonus7");
+            Texture_Bonuses[7] = Content.Load<Texture2D>("imgs\\bonuss\\bonus8");
+            Texture_Bonuses[8] = Content.Load<Texture2D>("imgs\\bonuss\\bonus10");
+            Texture_Bonuses[9] = Content.Load<Texture2D>("imgs\\bonuss\\bonus11");
+            Texture_Bonuses[10] = Content.Load<Texture2D>("imgs\\bonuss\\One-Up");
 
             Texture_Life = Content.Load<Texture2D>("imgs\\gui\\live");
             ButtonA = Content.Load<Texture2D>("buttons\\buttona");
@@ -246,12 +246,12 @@ namespace EvsaVex
 
         Texture2D[] WaterTextures = new Texture2D[26];
 
-        public GameTime GloableTime;
+        public GameTime GlobalTime;
 
         public KeyboardState kb, lastkb;
         public void Update(GameTime time)
         {
-            GloableTime = time;
+            GlobalTime = time;
 
             kb = Keyboard.GetState();
 
@@ -320,7 +320,7 @@ namespace EvsaVex
                             if (CurrentGameTime.TotalSeconds > 30)
                             {
                                 Water_Dt += (float)time.ElapsedGameTime.TotalMilliseconds;
-                                Water_Dt2 += (float)time.ElapsedGameTime.TotalMilliseconds;
+                                Water_Frame_Dt += (float)time.ElapsedGameTime.TotalMilliseconds;
                             }
                             // check for controls 
 
@@ -356,7 +356,7 @@ namespace EvsaVex
                                 if (Ufo_Timer > 10000 && MathHelper.Distance(Ufo_Pos.X, Ufo_Drop_Pos) < 10 && Ufo_Drop_Pos > 0)
                                 {
                                     Ufo_Drop_Pos = -1;
-                                    Currentbonuss.Add(new bonusClass(Ufo_Pos + new Vector2(Texture_Ufo.Width / 2.0f, Texture_Ufo.Height - 30), (byte)(Rd.Next(0, 10)), this));
+                                    CurrentBonuses.Add(new BonusClass(Ufo_Pos + new Vector2(Texture_Ufo.Width / 2.0f, Texture_Ufo.Height - 30), (byte)(Rd.Next(0, 10)), this));
                                 }
                                 if (Ufo_Vel.X > 0)
                                 {
@@ -387,12 +387,12 @@ namespace EvsaVex
                                 }
                             }
                             // update bonuss
-                            for (Int32 i = 0; i < Currentbonuss.Count; i++)
+                            for (Int32 i = 0; i < CurrentBonuses.Count; i++)
                             {
-                                Currentbonuss[i].Update((float)time.ElapsedGameTime.TotalMilliseconds);
-                                if (Currentbonuss[i].Alive == false)
+                                CurrentBonuses[i].Update((float)time.ElapsedGameTime.TotalMilliseconds);
+                                if (CurrentBonuses[i].Alive == false)
                                 {
-                                    Currentbonuss.Remove(Currentbonuss[i]);
+                                    CurrentBonuses.Remove(CurrentBonuses[i]);
                                 }
                             }
                             #endregion
@@ -504,7 +504,7 @@ namespace EvsaVex
                             }
                         }
 
-                        foreach (BubbleAniamtionStrut item in BubbleAnimation)
+                        foreach (BubbleAnimationClass item in BubbleAnimation)
                         {
                             item.Draw(ref time, ref gameBatch);
                         }
@@ -532,7 +532,7 @@ namespace EvsaVex
                             }
                         }
                         // draw bonuss
-                        foreach (bonusClass item in Currentbonuss)
+                        foreach (BonusClass item in CurrentBonuses)
                         {
                             item.Draw(ref gameBatch);
                         }
@@ -555,7 +555,7 @@ namespace EvsaVex
                                 {
                                     if (Enemys[i] != null)
                                     {
-                                        BubbleAnimation.Add(new BubbleAniamtionStrut(Parent.Content.Load<Texture2D>(@"imgs\gui\flashani"), Level_Editor_Enemys_StartLoc[i] + DrawOffset, 50 * i));
+                                        BubbleAnimation.Add(new BubbleAnimationClass(Parent.Content.Load<Texture2D>(@"imgs\gui\flashani"), Level_Editor_Enemys_StartLoc[i] + DrawOffset, 50 * i));
                                     }
                                 }
                                 PlayerOne.ImmuneTimer = 1000;
@@ -570,12 +570,12 @@ namespace EvsaVex
                             }
                             else
                             {
-                                if (((Int32)Water_Dt2 / 100) > 25)
+                                if (((Int32)Water_Frame_Dt / 100) > 25)
                                 {
-                                    Water_Dt2 = 0;
+                                    Water_Frame_Dt = 0;
                                 }
 
-                                gameBatch.Draw(WaterTextures[(Int32)Water_Dt2 / 100], new Vector2(0, 720 - 720 * (Water_Dt / 26000)), Color.White);
+                                gameBatch.Draw(WaterTextures[(Int32)Water_Frame_Dt / 100], new Vector2(0, 720 - 720 * (Water_Dt / 26000)), Color.White);
 
                             }
                         }
@@ -953,7 +953,7 @@ namespace EvsaVex
             {
                 if (Enemys[i] != null)
                 {
-                    BubbleAnimation.Add(new BubbleAniamtionStrut(Parent.Content.Load<Texture2D>(@"imgs\gui\flashani"), Level_Editor_Enemys_StartLoc[i] + DrawOffset, 50 * i));
+                    BubbleAnimation.Add(new BubbleAnimationClass(Parent.Content.Load<Texture2D>(@"imgs\gui\flashani"), Level_Editor_Enemys_StartLoc[i] + DrawOffset, 50 * i));
                 }
             }
             PlayerOne.ImmuneTimer = 1000;
@@ -968,7 +968,7 @@ namespace EvsaVex
         }
 
         float Water_Dt = 0;
-        float Water_Dt2 = 0;
+        float Water_Frame_Dt = 0;
 
         TimeSpan CurrentGameTime = new TimeSpan();
         public PlayerIndex CurrentPad;

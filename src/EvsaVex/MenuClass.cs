@@ -232,7 +232,7 @@ public class MenuClass
 		{
 			this.Parent.Handler_Player_Saving_And_Loading = new PlayerData(this.Parent);
 			this.Parent.Handler_Storage_Device = new GetDeviceClass(this.Parent.Parent.Content, null, this.Parent);
-			this.Parent.Handler_Storage_Device.getdevice(ref this.Parent.GloableTime, this.Parent.CurrentPad);
+			this.Parent.Handler_Storage_Device.getdevice(ref this.Parent.GlobalTime, this.Parent.CurrentPad);
 			this.Parent.LoadPlayerData = true;
 			this.CurrentMenu = "mainmenu";
 			this.Buttons.Clear();

@@ -305,7 +305,7 @@ namespace EvsaVex
                                     if (Parent._Tiles[k, l]._Type == Parent._Tiles[i, j]._Type - 8 && !Parent._Tiles[k, l]._Collected)
                                     {
                                         Parent._Tiles[k, l]._Collected = true;
-                                        Parent.BubbleAnimation.Add(new GameEngineClass.BubbleAniamtionStrut(Parent.Parent.Content.Load<Texture2D>("imgs\\gui\\bubbleflash"), new Vector2(k * 32, l * 32) + Parent.DrawOffset));
+                                        Parent.BubbleAnimation.Add(new GameEngineClass.BubbleAnimationClass(Parent.Parent.Content.Load<Texture2D>("imgs\\gui\\bubbleflash"), new Vector2(k * Parent._TileWidth, l * Parent._TileHeight) + Parent.DrawOffset));
                                     }
                                 }
                             }
@@ -316,7 +316,7 @@ namespace EvsaVex
                         Parent._Tiles[i, j]._Collected = true;
 
                         Parent.Handler_Sound.EffectSystem.Bubble.Play();
-                        Parent.BubbleAnimation.Add(new GameEngineClass.BubbleAniamtionStrut(Parent.Parent.Content.Load<Texture2D>("imgs\\gui\\bubbleflash"), new Vector2(i * 32, j * 32) + Parent.DrawOffset));
+                        Parent.BubbleAnimation.Add(new GameEngineClass.BubbleAnimationClass(Parent.Parent.Content.Load<Texture2D>("imgs\\gui\\bubbleflash"), new Vector2(i * Parent._TileWidth, j * Parent._TileHeight) + Parent.DrawOffset));
                     }
 
                 }

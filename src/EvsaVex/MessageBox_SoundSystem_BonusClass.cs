@@ -455,13 +455,13 @@ namespace EvsaVex
         }
     }
 
-    public class bonusClass
+    public class BonusClass
     {
         public bool Alive = true;
         private Vector2 Pos;
         private byte Id;
         private GameEngineClass Parent;
-        public bonusClass(Vector2 thepos, byte theid, GameEngineClass TheParent)
+        public BonusClass(Vector2 thepos, byte theid, GameEngineClass TheParent)
         {
             Pos = thepos;
             Id = theid;
@@ -472,7 +472,7 @@ namespace EvsaVex
         {
             Pos += new Vector2(0, 2) * dt / (float)16.6;
 
-            if (new Rectangle((int)Pos.X, (int)Pos.Y, Parent.Texture_bonuss[Id].Width, Parent.Texture_bonuss[Id].Height).Intersects(new Rectangle((int)(Parent.PlayerOne._Pos.X + Parent.DrawOffset.X), (int)(Parent.PlayerOne._Pos.Y + Parent.DrawOffset.Y), 50, 90)))
+            if (new Rectangle((int)Pos.X, (int)Pos.Y, Parent.Texture_Bonuses[Id].Width, Parent.Texture_Bonuses[Id].Height).Intersects(new Rectangle((int)(Parent.PlayerOne._Pos.X + Parent.DrawOffset.X), (int)(Parent.PlayerOne._Pos.Y + Parent.DrawOffset.Y), 50, 90)))
             {
                 Parent.PlayerOne.SetBonus(Id, 10*1000);
                 Alive = false;
@@ -480,7 +480,7 @@ namespace EvsaVex
         }
         public void Draw(ref SpriteBatch sb)
         {
-            sb.Draw(Parent.Texture_bonuss[Id], Pos, Color.White);
+            sb.Draw(Parent.Texture_Bonuses[Id], Pos, Color.White);
         }
     }
 }
