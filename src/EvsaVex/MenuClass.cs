@@ -156,18 +156,18 @@ public class MenuClass
 				
 				}
 			
-				int fffffff = 0;
+				int completedworlds = 0;
 				foreach (var worldcomplete in this.WorldsCompleted)
 				{
 					
 					if (worldcomplete == true)
 					{
-						fffffff++;
+						completedworlds++;
 					}
 				
 				}
 			
-				if (fffffff >= 8)
+				if (completedworlds >= 8)
 				{
 					sb.Draw(HiddenGirl, new Microsoft.Xna.Framework.Vector2(0f, 0f), Microsoft.Xna.Framework.Color.White);
 				}
@@ -304,9 +304,9 @@ public class MenuClass
 		{
 			this.Buttons.Clear_Buttons(1000f);
 			this.Buttons.AniEngine.ClearAllMods();
-			for (int um = 0; um < this.Buttons.TextAni.Count; um++)
+			for (int index = 0; index < this.Buttons.TextAni.Count; index++)
 			{
-				this.Buttons.AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(this.Buttons.TextAni[um], 0f, 100f, 800f, BelreRo.ModifyerEffects.None));
+				this.Buttons.AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(this.Buttons.TextAni[index], 0f, 100f, 800f, BelreRo.ModifyerEffects.None));
 			}
 		
 			this.Buttons.Add_Menu_Item("World 1", new Microsoft.Xna.Framework.Vector2(300f, 200f));
@@ -373,18 +373,18 @@ public class MenuClass
 			{
 				if (this.CurrentMenu == "levelselect")
 				{
-					int paladin = 0;
+					int completedworlds = 0;
 					foreach (var world in this.WorldsCompleted)
 					{
 						
 						if (world == true)
 						{
-							paladin++;
+							completedworlds++;
 						}
 					
 					}
 				
-					if (paladin >= 8 || name != "world 5")
+					if (completedworlds >= 8 || name != "world 5")
 					{
 						this.Parent.Handler_Sound.setmode("game");
 						if (!Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode)

@@ -253,7 +253,7 @@ namespace EvsaVex
         private Rectangle Location;
         private Texture2D Icon;
         public Texture2D ConfirmIcon;
-        public Texture2D ContinuIcon;
+        public Texture2D ContinueIcon;
 
         private KeyboardState kb;
         private KeyboardState lastkb;
@@ -278,7 +278,7 @@ namespace EvsaVex
             Location = new Rectangle(400, 200, 480, 320);
             Icon = Content.Load<Texture2D>(@"imgs\gui\continuebox");
             ConfirmIcon = Content.Load<Texture2D>(@"imgs\gui\ConfirmBox");
-            ContinuIcon = Content.Load<Texture2D>(@"imgs\gui\ContinueBox");
+            ContinueIcon = Content.Load<Texture2D>(@"imgs\gui\ContinueBox");
             ConfirmBox = false;
             firstupdate = true;
             Cancel = false;
@@ -369,7 +369,7 @@ namespace EvsaVex
         }
 
 
-        public void Update(PlayerIndex Contorler)
+        public void Update(PlayerIndex Controller)
         {
             if (Is_Showing_Msg)
             {
@@ -377,7 +377,7 @@ namespace EvsaVex
                 Confirm = false;
                 Cancel = false;
                 kb = Keyboard.GetState();
-                pad = GamePad.GetState(Contorler);
+                pad = GamePad.GetState(Controller);
                 if (!firstupdate)
                 {
                     if (Waiting_to_close_box)
@@ -440,7 +440,7 @@ namespace EvsaVex
                 if (ConfirmBox)
                     sb.Draw(ConfirmIcon, Location, Color.White);
                 else
-                    sb.Draw(ContinuIcon, Location, Color.White);
+                    sb.Draw(ContinueIcon, Location, Color.White);
 
                 sb.DrawString(font, Title, new Vector2(440, 220), Color.White);
 

@@ -10,8 +10,8 @@ namespace EvsaVex {
         public delegate void SignOut();
         public float RumbleLevel = 10;
 
-        public bool HaveControler;
-        public PlayerIndex Controler;
+        public bool HaveController;
+        public PlayerIndex Controller;
         bool SignInRequest = false;
 
         public SignOut SignedOut;
@@ -23,8 +23,8 @@ namespace EvsaVex {
         float Rumble_Large_Amount = 0;
         float Rumble_Small_Amount = 0;
 
-        bool Rubmle_Large_Overidable = false;
-        bool Rubmle_Small_Overidable = false;
+        bool Rumble_Large_Overridable = false;
+        bool Rumble_Small_Overridable = false;
 
         public float Rumble_Large_Time = 0;
         public float Rumble_Small_Time = 0;
@@ -37,45 +37,45 @@ namespace EvsaVex {
         public void SetLRumble(float amount, float time) {
 
             //set Rumble
-            if (Rubmle_Large_Overidable) {
+            if (Rumble_Large_Overridable) {
                 Rumble_Large_Amount = amount * ((float)RumbleLevel / 10f);
                 Rumble_Large_Time = time;
-                GamePad.SetVibration(Controler, Rumble_Small_Amount, Rumble_Large_Amount);
+                GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
             }
-            Rubmle_Large_Overidable = true;
+            Rumble_Large_Overridable = true;
         }
-        public void SetLRumble(float amount, float time, bool Overridabe) {
+        public void SetLRumble(float amount, float time, bool Overridable) {
 
             //set Rumble
-            if (Rubmle_Large_Overidable) {
+            if (Rumble_Large_Overridable) {
                 Rumble_Large_Amount = amount * ((float)RumbleLevel / 10f);
                 Rumble_Large_Time = time;
-                GamePad.SetVibration(Controler, Rumble_Small_Amount, Rumble_Large_Amount);
+                GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
             }
-            Rubmle_Large_Overidable = Overridabe;
+            Rumble_Large_Overridable = Overridable;
         }
         public void SetSRumble(float amount, float time) {
             //set Rumble
-            if (Rubmle_Small_Overidable) {
+            if (Rumble_Small_Overridable) {
                 Rumble_Small_Amount = amount * ((float)RumbleLevel / 10f);
                 Rumble_Small_Time = time;
-                GamePad.SetVibration(Controler, Rumble_Small_Amount, Rumble_Large_Amount);
+                GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
             }
-            Rubmle_Small_Overidable = true;
+            Rumble_Small_Overridable = true;
         }
-        public void SetSRumble(float amount, float time, bool Overridabe) {
+        public void SetSRumble(float amount, float time, bool Overridable) {
             //set Rumble
-            if (Rubmle_Small_Overidable) {
+            if (Rumble_Small_Overridable) {
                 Rumble_Small_Amount = amount * ((float)RumbleLevel / 10f);
                 Rumble_Small_Time = time;
-                GamePad.SetVibration(Controler, Rumble_Small_Amount, Rumble_Large_Amount);
+                GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
             }
-            Rubmle_Small_Overidable = Overridabe;
+            Rumble_Small_Overridable = Overridable;
         }
-        public bool IsSigedIn {
+        public bool IsSignedIn {
             get {
                 if (Gamer.SignedInGamers.Count > 0) {
-                    if (Gamer.SignedInGamers[Controler] != null && Gamer.SignedInGamers[Controler].Gamertag != null) {
+                    if (Gamer.SignedInGamers[Controller] != null && Gamer.SignedInGamers[Controller].Gamertag != null) {
 
                         return true;
 
@@ -100,12 +100,12 @@ namespace EvsaVex {
         public void Update(ref GameTime time) {
             if (time.TotalGameTime.TotalMilliseconds > 1000) {
                 //vibrating and updating
-                CheckRumbe(ref time);
+                CheckRumble(ref time);
                 //wait longer than 1 second to avoid conflicts
                 {
                     //when the guide is not visible that is if it is the game not the Xbox "THE BLADE"
                     if (!Guide.IsVisible) {
-                        if (!IsSigedIn) {
+                        if (!IsSignedIn) {
                             SignInRequest = true;
                             if (havesignedin) {
                                 SignedOut();
@@ -124,7 +124,7 @@ namespace EvsaVex {
                                 TrySignedIn = true;
                             }
                         }
-                        if (!havesignedin && SignInRequest && IsSigedIn) {
+                        if (!havesignedin && SignInRequest && IsSignedIn) {
                             havesignedin = true;
                             SignedIn();
                             SignInRequest = false;
@@ -133,13 +133,13 @@ namespace EvsaVex {
                         }
                     }
                     else {
-                        if (!IsSigedIn && havesignedin) {
+                        if (!IsSignedIn && havesignedin) {
                             SignedOut();
                             SignInRequest = false;
                             havesignedin = false;
                             TrySignedIn = false;
                         }
-                        if (!havesignedin && IsSigedIn) {
+                        if (!havesignedin && IsSignedIn) {
                             havesignedin = true;
                             SignedIn();
                             SignInRequest = false;
@@ -148,28 +148,28 @@ namespace EvsaVex {
                 }
             }
         }
-        public void CheckRumbe(ref GameTime time) {//Check Rumble
-            if (!GamePad.GetState(Controler).IsConnected) {
+        public void CheckRumble(ref GameTime time) {//Check Rumble
+            if (!GamePad.GetState(Controller).IsConnected) {
                 Rumble_Large_Time = 0;
                 Rumble_Large_Amount = 0;
                 Rumble_Small_Amount = 0;
                 Rumble_Small_Time = 0;
-                Rubmle_Large_Overidable = true;
-                Rubmle_Small_Overidable = true;
+                Rumble_Large_Overridable = true;
+                Rumble_Small_Overridable = true;
             }
             Rumble_Small_Time -= (float)time.ElapsedGameTime.TotalMilliseconds;
             Rumble_Large_Time -= (float)time.ElapsedGameTime.TotalMilliseconds;
             if (Rumble_Large_Time < 0) {
                 Rumble_Large_Amount = 0;
-                GamePad.SetVibration(Controler, Rumble_Small_Amount, Rumble_Large_Amount);
+                GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
                 //Reset Rumble
-                Rubmle_Large_Overidable = true;
+                Rumble_Large_Overridable = true;
             }
             if (Rumble_Small_Time < 0) {
                 Rumble_Small_Amount = 0;
-                GamePad.SetVibration(Controler, Rumble_Small_Amount, Rumble_Large_Amount);
+                GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
                 //Reset Rumble
-                Rubmle_Small_Overidable = true;
+                Rumble_Small_Overridable = true;
             }
         }
     }
@@ -191,7 +191,7 @@ namespace EvsaVex {
         GameEngineClass Parent;
         public Vector2 DrawPos;
         int ButtonSpacing;
-        Vector2 _Defaut_Draw_Pos;
+        Vector2 _Default_Draw_Pos;
         Color drawcol;
 
         float DelayTimer = -10000;
@@ -201,7 +201,7 @@ namespace EvsaVex {
         public MenuHandlerClass(GameEngineClass theparent, Vector2 drawpos) {
             Parent = theparent;
             DrawPos = drawpos;
-            _Defaut_Draw_Pos = drawpos;
+            _Default_Draw_Pos = drawpos;
         }
         public void LoadContent(Microsoft.Xna.Framework.Content.ContentManager Content) {
             ButtonTexture = Content.Load<Texture2D>("imgs\\gui\\buttonup");
@@ -354,14 +354,14 @@ namespace EvsaVex {
                 DelayTimer = -10000;
                 
                 while (Add_Menu_Queue.Count > 0) {
-                    String b = Add_Menu_Queue.Dequeue();
-                    Button_Texts.Add(b);
+                    String button_name = Add_Menu_Queue.Dequeue();
+                    Button_Texts.Add(button_name);
                     if (Add_Menu_Queue_Vector.Count > 0) {
-                        Vector2 ba = Add_Menu_Queue_Vector.Dequeue();
-                        TextAni.Add(new BelreRo.TextAnimation(Parent.Handler_Font.DebugFontLarge, b, new Vector2(ba.X - Parent.Handler_Font.DebugFontLarge.MeasureString(b).X / 2, ba.Y)));
+                        Vector2 pos = Add_Menu_Queue_Vector.Dequeue();
+                        TextAni.Add(new BelreRo.TextAnimation(Parent.Handler_Font.DebugFontLarge, button_name, new Vector2(pos.X - Parent.Handler_Font.DebugFontLarge.MeasureString(button_name).X / 2, pos.Y)));
                     }
                     else {
-                        TextAni.Add(new BelreRo.TextAnimation(Parent.Handler_Font.DebugFontLarge, b, new Vector2(640 - Parent.Handler_Font.DebugFontLarge.MeasureString(b).X / 2, DrawPos.Y + (Number_Of_Options * 50))));
+                        TextAni.Add(new BelreRo.TextAnimation(Parent.Handler_Font.DebugFontLarge, button_name, new Vector2(640 - Parent.Handler_Font.DebugFontLarge.MeasureString(button_name).X / 2, DrawPos.Y + (Number_Of_Options * 50))));
                     }
                     AniEngine.Add(TextAni[Number_Of_Options]);
                     if (this.Number_Of_Options == 0) {

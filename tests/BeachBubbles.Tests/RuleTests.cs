@@ -248,7 +248,7 @@ namespace BeachBubbles.Tests
             Assert.Equal(500, profile.Rumble_Large_Time);
 
             GameTime time = new GameTime(TimeSpan.FromSeconds(2), TimeSpan.FromMilliseconds(600));
-            profile.CheckRumbe(ref time);
+            profile.CheckRumble(ref time);
             Assert.Equal(0f, amount.GetValue(profile));
             profile.SetLRumble(0.8f, 300);
             Assert.Equal(0.4f, amount.GetValue(profile));
