@@ -142,7 +142,7 @@ namespace BelreRo
                 for (int x = 0; x < ani._Text.Length; x++)
                 {
                     //shadow
-                    sb.DrawString(ani.Font, ani._Text[x].ToString(), ani._Pos + ani._Text_Animation[x]._Pos_Off_Set + new Vector2(6, 6), new Color((byte)0, (byte)0, (byte)0, (byte)128), ani._Text_Animation[x]._Rot, ani._Text_Animation[x].center, ani._Text_Animation[x].Scale, SpriteEffects.None, 0);
+                    sb.DrawString(ani.Font, ani._Text[x].ToString(), ani._Pos + ani._Text_Animation[x]._Pos_Off_Set + new Vector2(6, 6), new Color(0, 0, 0, 128), ani._Text_Animation[x]._Rot, ani._Text_Animation[x].center, ani._Text_Animation[x].Scale, SpriteEffects.None, 0);
                     //outline
                     sb.DrawString(ani.Font, ani._Text[x].ToString(), ani._Pos + ani._Text_Animation[x]._Pos_Off_Set + new Vector2(1, 1), Color.DarkBlue, ani._Text_Animation[x]._Rot, ani._Text_Animation[x].center, ani._Text_Animation[x].Scale * 1.2f, SpriteEffects.None, 0);
                     //the letter

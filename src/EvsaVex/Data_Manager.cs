@@ -196,9 +196,7 @@ namespace EvsaVex
 
         private void findstoragedevice(IAsyncResult result)
         {
-            StorageDevice myresult = Microsoft.Xna.Framework.GamerServices.Guide.EndShowStorageDeviceSelector(result);
-
-            MainDevice = myresult;
+            MainDevice = Microsoft.Xna.Framework.GamerServices.Guide.EndShowStorageDeviceSelector(result);
 
             SelectingDevice = false;
 

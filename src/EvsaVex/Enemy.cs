@@ -64,7 +64,7 @@ namespace EvsaVex
             float Angle = (float)(Rd.NextDouble() * (Math.PI * 2.0)); 
             _Vel = Vector2.Transform(new Vector2(0, 4), Matrix.CreateRotationZ(Angle));
             //set add new with reset of incase that bugs
-            _ColArea.Width = _ColArea.Width = Sprite.FrameWidth;
+            _ColArea.Width = Sprite.FrameWidth;
             _ColArea.Height = Sprite.Height;
         }
 
@@ -87,7 +87,7 @@ namespace EvsaVex
             }
             else
             {
-                _ColArea.Width = _ColArea.Width = Sprite.FrameWidth; //else make it back to normal
+                _ColArea.Width = Sprite.FrameWidth; //else make it back to normal
                 _ColArea.Height = Sprite.Height;
             }
 

@@ -204,7 +204,7 @@ namespace EvsaVex
             foreach (String itemFile in System.Linq.Enumerable.OrderBy(Directory.GetFiles(Content.RootDirectory + "/imgs/tiles/", "*.xnb"), f => f, StringComparer.Ordinal))
             {
 
-                fileshort = itemFile.Substring(Content.RootDirectory.Length + 1, itemFile.Length - 4 - Content.RootDirectory.Length - 1).ToString();
+                fileshort = itemFile.Substring(Content.RootDirectory.Length + 1, itemFile.Length - 4 - Content.RootDirectory.Length - 1);
 
                 _Textures_Tiles[i_pointer] = Content.Load<Texture2D>(fileshort);
 
@@ -836,7 +836,7 @@ namespace EvsaVex
             {
                 guiBatch.DrawString(Handler_Font.DebugFont, "Enimy type: " + Current_Enemy_Selected.ToString(), new Vector2(100, 600), Color.White);
             }
-            guiBatch.Draw(_Texture_Down_Arrow, new Vector2((float)64 + 65 * Level_Editor_Current_Type, 0), Color.White);
+            guiBatch.Draw(_Texture_Down_Arrow, new Vector2(64 + 65 * Level_Editor_Current_Type, 0), Color.White);
 
             // draw mouse
             guiBatch.Draw(_Texture_Mouse, new Vector2(GameMouse.X, GameMouse.Y), Color.White);

@@ -133,7 +133,7 @@ public class MenuClass
 			if (this.CurrentMenu == "levelselect" || this.CurrentMenu == "gallery")
 			{
 				sb.Draw(LevelSelectScreen, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Color.White);
-				Microsoft.Xna.Framework.Vector2 newpos = new Microsoft.Xna.Framework.Vector2((float)this.Buttons.Current_Option, 2f);
+				Microsoft.Xna.Framework.Vector2 newpos = new Microsoft.Xna.Framework.Vector2(this.Buttons.Current_Option, 2f);
 				while (newpos.X > 2f)
 				{
 					newpos.X = newpos.X - 3;

@@ -470,7 +470,7 @@ namespace EvsaVex
 
         public void Update(float dt)
         {
-            Pos += new Vector2(0, 2) * dt / (float)16.6;
+            Pos += new Vector2(0, 2) * dt / 16.6f;
 
             if (new Rectangle((int)Pos.X, (int)Pos.Y, Parent.Texture_Bonuses[Id].Width, Parent.Texture_Bonuses[Id].Height).Intersects(new Rectangle((int)(Parent.PlayerOne._Pos.X + Parent.DrawOffset.X), (int)(Parent.PlayerOne._Pos.Y + Parent.DrawOffset.Y), 50, 90)))
             {

@@ -38,7 +38,7 @@ namespace EvsaVex {
 
             //set Rumble
             if (Rumble_Large_Overridable) {
-                Rumble_Large_Amount = amount * ((float)RumbleLevel / 10f);
+                Rumble_Large_Amount = amount * (RumbleLevel / 10f);
                 Rumble_Large_Time = time;
                 GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
             }
@@ -48,7 +48,7 @@ namespace EvsaVex {
 
             //set Rumble
             if (Rumble_Large_Overridable) {
-                Rumble_Large_Amount = amount * ((float)RumbleLevel / 10f);
+                Rumble_Large_Amount = amount * (RumbleLevel / 10f);
                 Rumble_Large_Time = time;
                 GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
             }
@@ -57,7 +57,7 @@ namespace EvsaVex {
         public void SetSRumble(float amount, float time) {
             //set Rumble
             if (Rumble_Small_Overridable) {
-                Rumble_Small_Amount = amount * ((float)RumbleLevel / 10f);
+                Rumble_Small_Amount = amount * (RumbleLevel / 10f);
                 Rumble_Small_Time = time;
                 GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
             }
@@ -66,7 +66,7 @@ namespace EvsaVex {
         public void SetSRumble(float amount, float time, bool Overridable) {
             //set Rumble
             if (Rumble_Small_Overridable) {
-                Rumble_Small_Amount = amount * ((float)RumbleLevel / 10f);
+                Rumble_Small_Amount = amount * (RumbleLevel / 10f);
                 Rumble_Small_Time = time;
                 GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
             }

@@ -52,7 +52,7 @@ namespace BelreRo.Modifyers
             {
                 LifeTime += dt; //add to lifetime
 
-                if ((int)Effect == 0)//if repeat check
+                if (Effect == ModifyerEffects.Repeat)//if repeat check
                 {
                     if (LifeTime > Duration) //if over time than resett and don from start agian
                     {

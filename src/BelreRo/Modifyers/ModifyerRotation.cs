@@ -86,7 +86,7 @@ namespace BelreRo.Modifyers
                 }
                 else
                 {
-                    if (LifeTime < Duration || (int)Effect == 0)
+                    if (LifeTime < Duration || Effect == ModifyerEffects.Repeat)
                     {
                         if (_Unit_To_Animate == -1)
                         {
