@@ -32,12 +32,12 @@ namespace EvsaVex
                 path = Path.Combine(StorageContainer.TitleLocation, file.Replace('\\', Path.DirectorySeparatorChar));
                 if (File.Exists(path))
                 {
-                    FileStream FileStrem = File.Open(path, FileMode.Open, FileAccess.Read);
+                    FileStream stream = File.Open(path, FileMode.Open, FileAccess.Read);
                     try
                     {
                         System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(Datuma));
                         Level = new Datuma();
-                        Level = (Datuma)serializer.Deserialize(FileStrem);
+                        Level = (Datuma)serializer.Deserialize(stream);
 
                         int i1 = 0;
                         for (int z = 0; z < Parent._Max_Tile_Hoz; z++)
@@ -67,7 +67,7 @@ namespace EvsaVex
                     }
                     finally
                     {
-                        FileStrem.Close();
+                        stream.Close();
                     }
                 }
                 if(device !=null)
