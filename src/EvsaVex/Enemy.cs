@@ -366,7 +366,6 @@ namespace EvsaVex
             //item 2 thing
             if (Parent.PlayerOne.HaveShrankEnemys && !Parent.PlayerOne.ShrinkEnemys)
             {
-                Parent.PlayerOne.HaveShrankEnemys = false;
                 _Pos -= new Vector2(Sprite.FrameWidth / 2f, Sprite.Height / 2f) - _Vel * 0.7f;
             }
         }

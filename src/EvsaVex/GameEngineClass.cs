@@ -264,7 +264,7 @@ namespace EvsaVex
             if (!Handler_Message.Is_Showing_Msg)
             {
 
-                if (time.TotalGameTime.Seconds > 1)
+                if (time.TotalGameTime.TotalSeconds > 1)
                 {
                     Handler_Storage_Device.Update(CurrentPad, ref time);
                     if (LoadPlayerData)
@@ -385,6 +385,7 @@ namespace EvsaVex
                                         Enemys[i].Update(ref time);
                                     }
                                 }
+                                if (!PlayerOne.ShrinkEnemys) PlayerOne.HaveShrankEnemys = false;
                             }
                             // update bonuss
                             for (Int32 i = 0; i < CurrentBonuses.Count; i++)
@@ -393,6 +394,7 @@ namespace EvsaVex
                                 if (CurrentBonuses[i].Alive == false)
                                 {
                                     CurrentBonuses.Remove(CurrentBonuses[i]);
+                                    i--;
                                 }
                             }
                             #endregion
@@ -483,7 +485,7 @@ namespace EvsaVex
                         {
                             if (i2 == Menu.Worlds[Menu.CurrentWorld] - 1)
                             {
-                                gameBatch.Draw(BlackOutPics[Menu.CurrentWorld], Sections[i2], Sections[i2], new Color((byte)255, (byte)255, (byte)255, (byte)(LevelCompletedTimer / 1000 * 255)));
+                                gameBatch.Draw(BlackOutPics[Menu.CurrentWorld], Sections[i2], Sections[i2], new Color((byte)255, (byte)255, (byte)255, (byte)(MathHelper.Max(LevelCompletedTimer, 0) / 1000 * 255)));
                             }
                             else
                             {

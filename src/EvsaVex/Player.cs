@@ -393,7 +393,7 @@ namespace EvsaVex
 
             if (HaveShield)
             {
-                if (ShieldTimer > 500)
+                if (ShieldTimer >= 500)
                 {
                     ShieldTimer = 0;
                 }

@@ -40,7 +40,7 @@ namespace EvsaVex {
             if (Rumble_Large_Overridable) {
                 Rumble_Large_Amount = amount * (RumbleLevel / 10f);
                 Rumble_Large_Time = time;
-                GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
+                GamePad.SetVibration(Controller, Rumble_Large_Amount, Rumble_Small_Amount);
             }
             Rumble_Large_Overridable = true;
         }
@@ -50,7 +50,7 @@ namespace EvsaVex {
             if (Rumble_Large_Overridable) {
                 Rumble_Large_Amount = amount * (RumbleLevel / 10f);
                 Rumble_Large_Time = time;
-                GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
+                GamePad.SetVibration(Controller, Rumble_Large_Amount, Rumble_Small_Amount);
             }
             Rumble_Large_Overridable = Overridable;
         }
@@ -59,7 +59,7 @@ namespace EvsaVex {
             if (Rumble_Small_Overridable) {
                 Rumble_Small_Amount = amount * (RumbleLevel / 10f);
                 Rumble_Small_Time = time;
-                GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
+                GamePad.SetVibration(Controller, Rumble_Large_Amount, Rumble_Small_Amount);
             }
             Rumble_Small_Overridable = true;
         }
@@ -68,7 +68,7 @@ namespace EvsaVex {
             if (Rumble_Small_Overridable) {
                 Rumble_Small_Amount = amount * (RumbleLevel / 10f);
                 Rumble_Small_Time = time;
-                GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
+                GamePad.SetVibration(Controller, Rumble_Large_Amount, Rumble_Small_Amount);
             }
             Rumble_Small_Overridable = Overridable;
         }
@@ -161,13 +161,13 @@ namespace EvsaVex {
             Rumble_Large_Time -= (float)time.ElapsedGameTime.TotalMilliseconds;
             if (Rumble_Large_Time < 0) {
                 Rumble_Large_Amount = 0;
-                GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
+                GamePad.SetVibration(Controller, Rumble_Large_Amount, Rumble_Small_Amount);
                 //Reset Rumble
                 Rumble_Large_Overridable = true;
             }
             if (Rumble_Small_Time < 0) {
                 Rumble_Small_Amount = 0;
-                GamePad.SetVibration(Controller, Rumble_Small_Amount, Rumble_Large_Amount);
+                GamePad.SetVibration(Controller, Rumble_Large_Amount, Rumble_Small_Amount);
                 //Reset Rumble
                 Rumble_Small_Overridable = true;
             }
@@ -256,10 +256,12 @@ namespace EvsaVex {
             }
         }
         public void SetCurrentOptionSelected(int Opt) {
-            AniEngine.RemoveMods(TextAni[Opt]);
-            AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Opt], Color.White, 0, 1000, BelreRo.ModifyerEffects.None));
-            AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Opt], 1, 0, 1000, BelreRo.ModifyerEffects.None));
+            AniEngine.RemoveMods(TextAni[Current_Option]);
+            AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.White, 0, 1000, BelreRo.ModifyerEffects.None));
+            AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 1, 0, 1000, BelreRo.ModifyerEffects.None));
             this.Current_Option = Opt;
+            AniEngine.Add(new BelreRo.Modifyers.ModifyerColor(TextAni[Current_Option], Color.Red, 0, 1000, BelreRo.ModifyerEffects.Reverse));
+            AniEngine.Add(new BelreRo.Modifyers.ModifyerScale(TextAni[Current_Option], 0.7f, 0, 1000, BelreRo.ModifyerEffects.Reverse));
         }
         void MoveUp() {
 
